@@ -1,0 +1,65 @@
+using System.IO;
+using System.Data.SQLite;
+using T3Models;
+
+namespace CareTaker
+{
+   public class Checker
+   {
+       /// <summary>
+       /// Stores one feedback row; the values are passed as parameters rather than joined into the
+       /// SQL text.
+       /// </summary>
+       public static void RegisterComment(string email,string subject,string comment,string username)
+       {
+           
+           DataConnection.Connection.Open();
+           // Values are bound by parameter name, so adding them in a different order from the
+           // column list still fills the right columns.
+           DataConnection.Command.CommandText= "insert into comments (username, email, subject, comment) values (@username ,@email, @subject, @comment)";
+           DataConnection.Command.Parameters.AddWithValue("@email",email);
+           DataConnection.Command.Parameters.AddWithValue("@subject",subject);
+           DataConnection.Command.Parameters.AddWithValue("@comment",comment);
+           DataConnection.Command.Parameters.AddWithValue("@username",username);
+           DataConnection.Command.ExecuteNonQuery();
+           DataConnection.Connection.Close();
+
+       }
+
+       public static bool CheckDataBaseExistence()
+       {
+           // The relative path resolves against the process's current working directory, not the
+           // executable's folder.
+           if (File.Exists("data\\mainDatabase.db"))
+           {
+               return true;
+           }
+           else
+           {
+               return false;
+           }
+       }
+
+       public static bool CheckSoundsExistence()
+       {
+           return false;
+       }
+
+       public static bool CheckDictionaryExistence()
+       {
+           return false;
+       }
+       
+       public static void ReWriteMissingResources()
+       {
+           CheckSoundsExistence();
+           CheckDictionaryExistence();
+
+       }
+
+       public static void RegisterEvent()
+       { 
+       
+       }
+   }
+}

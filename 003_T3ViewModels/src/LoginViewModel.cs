@@ -1,0 +1,91 @@
+using System;
+using T3Models;
+
+namespace T3ViewModels
+{
+    /// <summary>
+    /// Holds the chosen student and the entered password; choosing a student also sets
+    /// Student.CurrentStudent.
+    /// </summary>
+    public class LoginViewModel : VMBase
+    {
+        private String selectedUsername;
+        private String password;
+        private bool isAccountLocked;
+        private Student selected;
+        
+        public bool IsAccountLocked
+        {
+            get { return isAccountLocked; }
+            set 
+            {
+                isAccountLocked = value;
+            }
+        }
+        
+        public Student Selected 
+        {
+            get { return selected; }
+            set 
+            { 
+                selected = value;
+                // Changing the selection switches the global current student immediately, before
+                // any login is confirmed.
+                Student.CurrentStudent = value;
+                OnPropertyChanged("Selected");
+                // Set after the notification and through the field, so no change is raised for
+                // IsAccountLocked.
+                isAccountLocked = selected != null && selected.IsLocked;
+            }
+        }
+
+        public String SelectedUserName 
+        {
+            get { return selectedUsername; }
+            set 
+            { 
+                selectedUsername = value;
+                // The notified name "SelectedUsername" differs in case from the property
+                // SelectedUserName, so WPF bindings do not refresh.
+                OnPropertyChanged("SelectedUsername");
+            }
+        }
+
+        public String StudentPassword
+        {
+            // Throws NullReferenceException when no student is selected.
+            get { return selected.Password; }
+        }
+                
+        public String EnteredPassword 
+        {
+            get { return password; }
+            set 
+            { 
+                password = value;
+                // Notifies "Password", which is not the property name EnteredPassword.
+                OnPropertyChanged("Password");
+            }
+        }
+
+        public LoginViewModel()
+        {
+            LoginCommand = new DelegateCommand<Object>(this.LoginExecute, this.loginCanExecute);
+        }
+
+        public DelegateCommand<Object> LoginCommand { get; private set; }
+                
+
+        private void LoginExecute(object o)
+        {
+        }
+        
+        private bool loginCanExecute(object o)
+        {
+            if (this.selected != null)
+                return true;
+            else
+                return false;
+        }                
+    }
+}

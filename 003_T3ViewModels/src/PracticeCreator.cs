@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using T3Models;
+
+namespace T3ViewModels
+{
+    /// <summary>
+    /// Same flow as LessonCreator, but stores through Practice and PracticeNavigator.
+    /// </summary>
+    public class PracticeCreator : LessonEditBase
+    {
+        public DelegateCommand<object> CreateNewLessonCommand { get; set; }
+        public event Action<string> OnLessonCreateFailed;
+        public event Action OnLessonCreated;
+
+        public PracticeCreator()
+            : base()
+        {
+            CreateNewLessonCommand = new DelegateCommand<object>(Execute, (x) => true);
+        }
+
+        private void Execute()
+        {
+            // LessonsNames starts as the lesson navigator's list from the base class, so this
+            // duplicate check is made against lesson names.
+            if (LessonsNames.Contains(LessonName))
+            {
+                // With no failure handler attached, a duplicate name is silently ignored.
+                if (this.OnLessonCreateFailed != null)
+                {
+                    this.OnLessonCreateFailed("Lesson name already exists. Please specify another name.");
+                    return;
+                }
+            }
+            else
+            {
+                try
+                {
+                    Practice.CreateLesson(LessonName, LessonText);
+                    PracticeNavigator.GetNavigator().StudentLessonNames.Add(LessonName);
+                    PracticeNavigator.RaiseLessonNamesChangedEvent();
+                    if (this.OnLessonCreated != null)
+                        this.OnLessonCreated();
+                }
+                catch (Exception e)
+                {
+                    if (this.OnLessonCreateFailed != null)
+                        this.OnLessonCreateFailed(e.Message);
+                }
+            }
+        }
+
+        public void Create(String name, String lessonText)
+        {
+            LessonName = name;
+            LessonText = lessonText;
+            Execute();
+        }
+    }
+}

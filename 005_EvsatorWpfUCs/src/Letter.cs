@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+
+namespace EvsatorWpfUCs
+{
+    /// <summary>
+    /// A TextBlock carrying one extra flag.
+    /// </summary>
+    public class Letter : TextBlock
+    {
+        /// <summary>
+        /// Defaults to false; nothing here ever sets it true.
+        /// </summary>
+        public bool IsFistLineLetter { get; set; }
+
+        public Letter()
+        {
+            IsFistLineLetter = false;
+        }
+    }
+}
