@@ -240,7 +240,7 @@ namespace T3Models
                 // Any key press resumes a paused lesson.
                 Resume();
             }
-            if (meter.State != LessonState.Started)
+            if (meter.State != Meter.MeterState.Running)
             {
                 Start();
             }

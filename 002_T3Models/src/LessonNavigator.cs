@@ -262,7 +262,7 @@ namespace T3Models
 
         public Lesson PreviousLesson()
         {
-            if (Options.GetSettings().LessonMode == LessonMode.UserDefinedLessons)
+            if (Options.GetSettings().LessonMode == LessonMode.UserDefined)
             {
                 if (currentStdLessonNumber > 0)
                     currentStdLessonNumber--;
@@ -300,7 +300,7 @@ namespace T3Models
 
         public Lesson NextLesson()
         {
-            if (Options.GetSettings().LessonMode == LessonMode.UserDefinedLessons)
+            if (Options.GetSettings().LessonMode == LessonMode.UserDefined)
             {
                 // Stops at Count, one past the last name, which GetCurrentStudentLesson then wraps
                 // to 0.
@@ -333,7 +333,7 @@ namespace T3Models
             if (CurrentLesson != null)
                 return CurrentLesson;
 
-            if (Options.GetSettings().LessonMode == LessonMode.UserDefinedLessons)
+            if (Options.GetSettings().LessonMode == LessonMode.UserDefined)
                 return QueryStudentLesson(StudentLessonNames[currentStdLessonNumber]);
             else if (Options.GetSettings().LessonMode == LessonMode.MachineGenerated)
                 return generator.CurrentLesson;
@@ -370,7 +370,7 @@ namespace T3Models
                     if (Student.CurrentStudent.Stage > 1)
                         return true;
                 }
-                else if (Options.GetSettings().LessonMode == LessonMode.UserDefinedLessons)
+                else if (Options.GetSettings().LessonMode == LessonMode.UserDefined)
                     return true;
                 return false;
             }

@@ -21,15 +21,15 @@ namespace T3ViewModels
                 switch (value)
                 {
                     case "Slowest" :
-                        Settings.GenerationBase = T3Models.GenerationBase.SlowestKeys;
+                        Settings.GenerationBase = T3Models.GenerationBase.Slowest;
                         break;
 
                     case "Least Accurate" :
-                        Settings.GenerationBase = T3Models.GenerationBase.InaccurateKeys;
+                        Settings.GenerationBase = T3Models.GenerationBase.LeastAccurate;
                         break;
 
                     case "Any" :
-                        Settings.GenerationBase = T3Models.GenerationBase.AnyKeys;
+                        Settings.GenerationBase = T3Models.GenerationBase.Random;
                         break;
 
                     case "Least Entered":
@@ -77,7 +77,7 @@ namespace T3ViewModels
                 isTutorDefined = value;
                 if (value)
                 {
-                    Settings.LessonMode = LessonMode.TutorDefined;
+                    Settings.LessonMode = LessonMode.TutorLessons;
                 }
                 this.OnPropertyChanged("IsTutorDefined");
             }

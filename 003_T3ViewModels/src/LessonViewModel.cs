@@ -197,7 +197,7 @@ namespace T3ViewModels
                 case LessonMode.MachineGenerated :
                     LessonOptions.IsMachineGenerated = true;
                     break;
-                case LessonMode.TutorDefined :
+                case LessonMode.TutorLessons :
                     LessonOptions.IsTutorDefined = true;
                     break;
             }

@@ -103,7 +103,7 @@ namespace T3ViewModels
                 isTutorDefined = value;
                 if (value)
                 {
-                    pNavigator.Mode = PracticeNavigator.PracticeMode.Tutor;
+                    pNavigator.Mode = PracticeNavigator.PracticeMode.UD;
                 }
                 OnPropertyChanged("IsTutorDefined");
             }
@@ -137,7 +137,7 @@ namespace T3ViewModels
                 isUserDefined = value;
                 if (value)
                 {
-                    pNavigator.Mode = PracticeNavigator.PracticeMode.Tutor;
+                    pNavigator.Mode = PracticeNavigator.PracticeMode.UD;
                 }
                 OnPropertyChanged("IsUserDefined"); 
             }
@@ -213,13 +213,13 @@ namespace T3ViewModels
             // class's IsTutorDefined, IsMachineGenerated and IsUserDefined setters.
             switch (Settings.LessonMode)
             {
-                case LessonMode.User:
+                case LessonMode.UserDefined:
                     LessonOptions.IsUserDefined = true;
                     break;
-                case LessonMode.Machine:
+                case LessonMode.MachineGenerated:
                     LessonOptions.IsMachineGenerated = true;
                     break;
-                case LessonMode.Tutor:
+                case LessonMode.TutorLessons:
                     LessonOptions.IsTutorDefined = true;
                     break;
             }
