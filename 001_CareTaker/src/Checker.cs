@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Data.SQLite;
 using T3Models;
 
@@ -30,7 +31,7 @@ namespace CareTaker
        {
            // The relative path resolves against the process's current working directory, not the
            // executable's folder.
-           if (File.Exists("data\\mainDatabase.db"))
+           if (File.Exists(Path.Combine("data", "mainDatabase.db")))
            {
                return true;
            }
@@ -42,19 +43,33 @@ namespace CareTaker
 
        public static bool CheckSoundsExistence()
        {
-           return false;
+           // The same relative files that SoundsPlayer plays.
+           string[] sounds = { "pause", "resume", "type", "end", "restart", "error", "notify", "stop" };
+           return sounds.All(s => File.Exists(Path.Combine("sounds", s + ".wav")));
        }
 
        public static bool CheckDictionaryExistence()
        {
-           return false;
+           return File.Exists(Path.Combine(DataConnection.DataFolder, "words.dat"));
        }
        
+       /// <summary>
+       /// Gives the data folder the shipped database and dictionary where they are missing; an
+       /// existing database is left as it is.
+       /// </summary>
        public static void ReWriteMissingResources()
        {
            CheckSoundsExistence();
-           CheckDictionaryExistence();
-
+           Directory.CreateDirectory(DataConnection.DataFolder);
+           string database = Path.Combine(DataConnection.DataFolder, "maindatabase.db");
+           if (CheckDataBaseExistence() && !File.Exists(database))
+           {
+               File.Copy(Path.Combine("data", "mainDatabase.db"), database);
+           }
+           if (!CheckDictionaryExistence())
+           {
+               File.Copy(Path.Combine("data", "words.dat"), Path.Combine(DataConnection.DataFolder, "words.dat"));
+           }
        }
 
        public static void RegisterEvent()

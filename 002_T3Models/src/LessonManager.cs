@@ -109,6 +109,7 @@ namespace T3Models
             AverageStatistics.AverageAccuracy = Math.Round(meter.AverageAccuracy, 2);
             AverageStatistics.AverageTrueAccuracy = Math.Round(meter.AverageTrueAccuracy,2);
             AverageStatistics.AverageSpeed = Math.Round(meter.AverageSpeed,2);
+            AverageStatistics.AverageCPMSpeed = Math.Round(meter.AverageCPMSpeed, 2);
         }
 
         void UpdateStatsValues()

@@ -31,7 +31,10 @@ namespace T3Models
         /// counters for different students share whichever list was loaded last.
         /// </summary>
         private static LetterPerfomanceCounter lp = new LetterPerfomanceCounter();
-        Random random = new Random();
+        /// <summary>
+        /// Static, so the statistics files never hold a Random.
+        /// </summary>
+        static Random random = new Random();
         /// <summary>
         /// Intializes the path and tries to load the LetterPerfomanceCounter from a file
         /// </summary>

@@ -37,6 +37,7 @@ namespace T3Models
         private List<float> accuracyEntries = new List<float>();
         private List<float> trueAccuracyEntries = new List<float>();
         private List<float> speedEntries = new List<float>();
+        private List<float> cpmEntries = new List<float>();
 
         #region Events
         public delegate void OnStartedDelegate();
@@ -76,6 +77,8 @@ namespace T3Models
             Speed = Speed < 0 ? 0 : Speed;
             this.Accuracy = (float)Math.Round(CalculateAccuracy(Entries, Errors));
             this.TrueAccuracy = (float)Math.Round(CalculateAccuracy(Entries, TotalErrors));
+            // Characters per minute count every entry, as the gross speed does.
+            this.CPMSpeed = (float)Math.Round(Entries / (totalTime / 60000));
 
 
             // These count timer ticks, not stopwatch time, so they move only while the timer runs.
@@ -134,12 +137,14 @@ namespace T3Models
             accuracyEntries.Add(Accuracy);
             trueAccuracyEntries.Add(TrueAccuracy);
             speedEntries.Add(Speed);
+            cpmEntries.Add(CPMSpeed);
 
             // Plain mean over every lesson so far, each lesson counting the same whatever its
             // length.
             AverageAccuracy = accuracyEntries.Sum() / accuracyEntries.Count;
             AverageSpeed = speedEntries.Sum() / speedEntries.Count;
             AverageTrueAccuracy = trueAccuracyEntries.Sum() / trueAccuracyEntries.Count;
+            AverageCPMSpeed = cpmEntries.Sum() / cpmEntries.Count;
         }
 
         long dif;
@@ -165,7 +170,7 @@ namespace T3Models
             tm.Stop();
             State = MeterState.Stopped;
             Accuracy = TrueAccuracy = 100;
-            Speed = 0;
+            Speed = CPMSpeed = 0;
             // TotalErrors and the average lists are kept, so true accuracy and averages run across
             // lessons.
             lastCharTime = Errors = Entries = 0;

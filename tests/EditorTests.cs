@@ -1,0 +1,95 @@
+using System.Linq;
+using T3Models;
+using T3ViewModels;
+using Xunit;
+
+namespace CalviVel.Tests
+{
+    [Collection("models")]
+    public class EditorTests
+    {
+        static string[] Texts(string table, string column)
+        {
+            return Program.Query("select " + column + " from " + table).Select(r => r[0].ToString().Trim() + " ").ToArray();
+        }
+
+        [Fact]
+        public void LessonsAreCreatedEditedAndDeleted()
+        {
+            Program.SignIn();
+            var creator = new LessonCreator();
+            string failure = null;
+            bool created = false;
+            creator.OnLessonCreateFailed += message => failure = message;
+            creator.OnLessonCreated += () => created = true;
+
+            creator.Create("Drill", "fjfj dkdk");
+            Assert.True(created);
+            Assert.Null(failure);
+            Assert.Contains("Drill", LessonNavigator.GetNavigator().StudentLessonNames);
+            creator.Create("Drill", "other text");
+            Assert.Equal("Lesson name already exists. Please specify another name.", failure);
+            Assert.Single(Lesson.GetStudentLessons().Where(l => l.Name == "Drill"));
+
+            var editor = new LessonEditor { Selected = "Drill" };
+            Assert.True(editor.LessonExist);
+            editor.SelectEditCommand.Execute(null);
+            Assert.Equal("fjfj dkdk", editor.LessonText);
+            editor.LessonText = "fjdk fjdk";
+            Assert.True(editor.SaveEditCommand.CanExecute(null));
+            editor.SaveEditCommand.Execute(null);
+            Assert.Equal("fjdk fjdk", LessonNavigator.GetNavigator().QueryStudentLesson("Drill").LessonText);
+
+            var eraser = new LessonEraser();
+            Assert.False(eraser.DeleteLessonCommand.CanExecute(null));
+            eraser.Selected = "Drill";
+            eraser.DeleteLessonCommand.Execute(null);
+            Assert.DoesNotContain("Drill", eraser.LessonsNames);
+            Assert.DoesNotContain("Drill", LessonNavigator.GetNavigator().StudentLessonNames);
+            Assert.DoesNotContain(Lesson.GetStudentLessons(), l => l.Name == "Drill");
+        }
+
+        [Fact]
+        public void PracticesAreCreatedAndDeleted()
+        {
+            Program.SignIn();
+            var creator = new PracticeCreator();
+            bool created = false;
+            creator.OnLessonCreated += () => created = true;
+            creator.Create("Poem", "Roses are red.");
+            Assert.True(created);
+            Assert.Contains("Poem", PracticeNavigator.GetNavigator().GetPractices());
+            Assert.Contains("Poem", PracticeNavigator.GetNavigator().StudentLessonNames);
+
+            var eraser = new PracticeEraser { Selected = "Poem" };
+            Assert.Contains("Poem", eraser.LessonsNames);
+            eraser.DeleteLessonCommand.Execute(null);
+            Assert.DoesNotContain("Poem", PracticeNavigator.GetNavigator().GetPractices());
+            Assert.DoesNotContain("Poem", PracticeNavigator.GetNavigator().StudentLessonNames);
+        }
+
+        [Fact]
+        public void PracticeGivesMachineTextsAndTheStudentsOwn()
+        {
+            Program.SignIn();
+            var vm = new PracticeViewModel { IsMachineGenerated = true };
+            var machineTexts = Texts("jokes", "joke").Concat(Texts("facts", "fact")).Concat(Texts("quotes", "quote")).ToList();
+            for (int i = 0; i < 5; i++)
+            {
+                vm.NextLessonCommand.Execute(null);
+                Assert.Contains(vm.LessonText, machineTexts);
+            }
+
+            new PracticeCreator().Create("Own words", "  My own practice text.");
+            vm.IsUserDefined = true;
+            vm.NextLessonCommand.Execute(null);
+            Assert.Equal("My own practice text. ", vm.LessonText);
+            vm.InputKey('M');
+            Assert.Equal(100.0 / vm.LessonText.Length, vm.CurrentStatistics.Progress, 6);
+
+            new PracticeEraser { Selected = "Own words" }.DeleteLessonCommand.Execute(null);
+            vm.NextLessonCommand.Execute(null);
+            Assert.Contains(vm.LessonText, machineTexts);
+        }
+    }
+}

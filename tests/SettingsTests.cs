@@ -1,0 +1,48 @@
+using System;
+using System.Threading;
+using T3Models;
+using T3ViewModels;
+using Xunit;
+
+namespace CalviVel.Tests
+{
+    [Collection("models")]
+    public class SettingsTests
+    {
+        [Fact]
+        public void SavedSettingsLoadBack()
+        {
+            Program.SignIn();
+            var options = new LessonOptions { IsMachineGenerated = true, GenerationBase = "Least Accurate" };
+            Assert.False(new SettingsVm().SoundOn);
+            SettingsVm.SaveSettings();
+
+            options.GenerationBase = "Slowest";
+            options.IsUserDefined = true;
+            Assert.Equal(GenerationBase.Slowest, Options.GetSettings().GenerationBase);
+            SettingsVm.LoadSettings();
+
+            Assert.Equal(LessonMode.MachineGenerated, Options.GetSettings().LessonMode);
+            Assert.Equal(GenerationBase.LeastAccurate, Options.GetSettings().GenerationBase);
+            Assert.False(Options.GetSettings().SoundOn);
+            new LessonOptions { IsUserDefined = true };
+            SettingsVm.SaveSettings();
+        }
+
+        [Fact]
+        public void UnsentSuggestionIsStored()
+        {
+            Program.SignIn();
+            var vm = new SuggestViewModel { Email = "ann@localhost", Subject = "Sounds", Comment = "More lessons, please." };
+            string message = null;
+            var submitted = new ManualResetEventSlim();
+            vm.OnSubmited += m => { message = m; submitted.Set(); };
+            vm.SubmitCommentCommand.Execute(null);
+
+            Assert.True(submitted.Wait(TimeSpan.FromSeconds(120)));
+            Assert.StartsWith("The mail was not successfully submited", message);
+            var row = Assert.Single(Program.Query("select username, email, subject from comments where comment = @p0", "More lessons, please."));
+            Assert.Equal(new object[] { Program.MainUser, "ann@localhost", "Sounds" }, row);
+        }
+    }
+}
