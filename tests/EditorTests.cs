@@ -29,7 +29,7 @@ namespace CalviVel.Tests
             Assert.Contains("Drill", LessonNavigator.GetNavigator().StudentLessonNames);
             creator.Create("Drill", "other text");
             Assert.Equal("Lesson name already exists. Please specify another name.", failure);
-            Assert.Single(Lesson.GetStudentLessons().Where(l => l.Name == "Drill"));
+            Assert.Single(Lesson.GetStudentLessons(), l => l.Name == "Drill");
 
             var editor = new LessonEditor { Selected = "Drill" };
             Assert.True(editor.LessonExist);

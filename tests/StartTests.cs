@@ -82,7 +82,8 @@ namespace CalviVel.Tests
             Assert.Equal("Lock Account", vm.LockStatus);
 
             vm.LockAccount("secret");
-            var login = new LoginViewModel { Selected = StudentViewModel.GetStudents().Single(s => s.Username == "carl") };
+            var login = new LoginViewModel();
+            login.Selected = login.Users.Single(s => s.Username == "carl");
             Assert.True(login.IsAccountLocked);
             Assert.Equal("secret", login.StudentPassword);
             Assert.Equal("Unlock Account", vm.LockStatus);
@@ -103,6 +104,22 @@ namespace CalviVel.Tests
             Assert.Empty(Program.Query("select name from sqlite_master where name like 'carl%'"));
             Assert.False(File.Exists(letters));
             Assert.True(StudentViewModel.UsernameExist(Program.MainUser));
+        }
+
+        [Fact]
+        public void LoginListsTheStudentsAndMakesTheSelectedOneCurrent()
+        {
+            Program.SignIn();
+            Student.CurrentStudent = null;
+            var login = new LoginViewModel();
+            Assert.Equal(StudentViewModel.GetStudents().Select(s => s.Username), login.Users.Select(s => s.Username));
+            Assert.False(login.LoginCommand.CanExecute(null));
+
+            Student ann = login.Users.Single(s => s.Username == Program.MainUser);
+            login.Selected = ann;
+            Assert.Same(ann, Student.CurrentStudent);
+            Assert.False(login.IsAccountLocked);
+            Assert.True(login.LoginCommand.CanExecute(null));
         }
 
         [Fact]

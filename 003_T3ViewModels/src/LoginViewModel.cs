@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using T3Models;
 
 namespace T3ViewModels
@@ -68,8 +69,14 @@ namespace T3ViewModels
             }
         }
 
+        /// <summary>
+        /// Gets the students the login list shows.
+        /// </summary>
+        public List<Student> Users { get; private set; }
+
         public LoginViewModel()
         {
+            Users = Student.GetStudents();
             LoginCommand = new DelegateCommand<Object>(this.LoginExecute, this.loginCanExecute);
         }
 
