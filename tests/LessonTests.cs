@@ -94,6 +94,23 @@ namespace CalviVel.Tests
         }
 
         [Fact]
+        public void LeastAccurateBaseBuildsEachGeneratedLessonAroundTheLeastAccurateLetter()
+        {
+            Program.SignIn();
+            var vm = Program.OpenLesson("Home row");
+            Program.TypeLesson(vm);
+            char least = new LetterPerfomanceCounter(Program.MainUser).GetLeastAccurateLetter().LetterChar;
+
+            vm.LessonOptions.GenerationBase = "Least Accurate";
+            vm.LessonOptions.IsMachineGenerated = true;
+            for (int i = 0; i < 6; i++)
+            {
+                vm.NextLessonCommand.Execute(null);
+                Assert.Equal(least.ToString().ToUpper(), vm.LessonName);
+            }
+        }
+
+        [Fact]
         public void PauseResumesAndReloadStartsTheLessonAgain()
         {
             Program.SignIn();

@@ -139,8 +139,11 @@ namespace T3Models
         public Lesson NextLesson()
         {
             Func<Letter> func = null;
-            // The upper bound is exclusive, so only cases 1 to 3 are picked.
-            switch (random.Next(1, 4))
+            // The chosen base names the rule; Random picks one of cases 1 to 3 (the upper bound
+            // is exclusive).
+            var gBase = Options.GetSettings().GenerationBase;
+            switch (gBase == GenerationBase.LeastAccurate ? 1 : gBase == GenerationBase.Slowest ? 3
+                : gBase == GenerationBase.LeastEntered ? 4 : random.Next(1, 4))
             {
                 case 1:
                     func = stdPerf.LetterStats.GetLeastAccurateLetter;
