@@ -55,11 +55,22 @@ namespace CalviVel.Tests
             Program.SignIn();
             var creator = new PracticeCreator();
             bool created = false;
+            string failure = null;
             creator.OnLessonCreated += () => created = true;
+            creator.OnLessonCreateFailed += message => failure = message;
             creator.Create("Poem", "Roses are red.");
             Assert.True(created);
             Assert.Contains("Poem", PracticeNavigator.GetNavigator().GetPractices());
             Assert.Contains("Poem", PracticeNavigator.GetNavigator().StudentLessonNames);
+            creator.Create("Poem", "Violets are blue.");
+            Assert.Equal("Lesson name already exists. Please specify another name.", failure);
+            Assert.Single(PracticeNavigator.GetNavigator().GetPractices(), n => n == "Poem");
+            failure = null;
+            Assert.Contains("Home row", LessonNavigator.GetNavigator().StudentLessonNames);
+            creator.Create("Home row", "Sugar is sweet.");
+            Assert.Null(failure);
+            Assert.Contains("Home row", PracticeNavigator.GetNavigator().GetPractices());
+            new PracticeEraser { Selected = "Home row" }.DeleteLessonCommand.Execute(null);
 
             var eraser = new PracticeEraser { Selected = "Poem" };
             Assert.Contains("Poem", eraser.LessonsNames);
@@ -81,13 +92,21 @@ namespace CalviVel.Tests
             }
 
             new PracticeCreator().Create("Own words", "  My own practice text.");
+            new PracticeCreator().Create("More words", "Another text.");
             vm.IsUserDefined = true;
             vm.NextLessonCommand.Execute(null);
-            Assert.Equal("My own practice text. ", vm.LessonText);
+            string shown = vm.LessonText;
+            vm.NextLessonCommand.Execute(null);
+            Assert.NotEqual(shown, vm.LessonText);
+            vm.PreviousLessonCommand.Execute(null);
+            Assert.Equal(shown, vm.LessonText);
+            while (vm.LessonText != "My own practice text. ")
+                vm.NextLessonCommand.Execute(null);
             vm.InputKey('M');
             Assert.Equal(100.0 / vm.LessonText.Length, vm.CurrentStatistics.Progress, 6);
 
             new PracticeEraser { Selected = "Own words" }.DeleteLessonCommand.Execute(null);
+            new PracticeEraser { Selected = "More words" }.DeleteLessonCommand.Execute(null);
             vm.NextLessonCommand.Execute(null);
             Assert.Contains(vm.LessonText, machineTexts);
         }

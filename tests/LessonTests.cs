@@ -77,6 +77,11 @@ namespace CalviVel.Tests
             Assert.True(vm.PreviousLessonCommand.CanExecute(null));
             vm.PreviousLessonCommand.Execute(null);
             Assert.StartsWith("Stage " + stage + " -", vm.LessonName);
+            long lastStage = (long)Program.Query("select max(stage) from lessons")[0][0];
+            while (vm.NextLessonCommand.CanExecute(null))
+                vm.NextLessonCommand.Execute(null);
+            Assert.StartsWith("Stage " + lastStage + " -", vm.LessonName);
+            Assert.Equal(lastStage, StudentViewModel.GetStudents().Single(s => s.Username == Program.MainUser).Stage);
 
             vm.LessonOptions.IsMachineGenerated = true;
             Assert.False(vm.PreviousLessonCommand.CanExecute(null));

@@ -135,7 +135,7 @@ namespace T3Models
 
 
             // With no lessons for the stage Next(0, 0) returns 0, and indexing the empty list then
-            // throws.
+            // throws; CanGoFoward keeps Next from raising the stage past the last one.
             Lesson selectedLesson = lessons[rand];
 
             // Going forward appends and advances the position; going back inserts at the head, so
@@ -377,8 +377,21 @@ namespace T3Models
             return false;
         }
 
+        /// <summary>
+        /// In the tutor's lessons, true only while the lessons table holds a higher stage than the
+        /// current student's; in the other modes always true.
+        /// </summary>
         public static bool CanGoFoward(object obj)
         {
+            if (Student.CurrentStudent != null && Options.GetSettings().LessonMode == LessonMode.TutorLessons)
+            {
+                DataConnection.Command.CommandText = "select count(*) from lessons where stage > @stage";
+                DataConnection.Command.Parameters.AddWithValue("@stage", Student.CurrentStudent.Stage);
+                DataConnection.Connection.Open();
+                long higher = Convert.ToInt64(DataConnection.Command.ExecuteScalar());
+                DataConnection.CloseConnection();
+                return higher > 0;
+            }
             return true;
         }
     }

@@ -212,7 +212,19 @@ namespace T3Models
 
         public Lesson NavigatePrevLesson()
         {
-            return null;
+            // Machine texts are drawn at random and have no order, so only the student's own
+            // practices step back; otherwise the current lesson stays.
+            if (Mode == PracticeMode.UD && studentLessonNames.Count > 0)
+            {
+                // Moves to the previous practice and wraps to the last from the first, or from a
+                // position outside the list.
+                currentStdLessonNumber--;
+                if (currentStdLessonNumber < 0 || currentStdLessonNumber >= studentLessonNames.Count)
+                    currentStdLessonNumber = studentLessonNames.Count - 1;
+
+                QueryStudentPractice(studentLessonNames[currentStdLessonNumber]);
+            }
+            return currentLesson;
         }
 
         public Lesson NavigateCurrentLesson()

@@ -17,12 +17,15 @@ namespace T3ViewModels
             : base()
         {
             CreateNewLessonCommand = new DelegateCommand<object>(Execute, (x) => true);
+            // Replaces the lesson names loaded by the base constructor, so a new name is checked
+            // against the practices.
+            LessonsNames = PracticeNavigator.GetNavigator().StudentLessonNames;
         }
 
         private void Execute()
         {
-            // LessonsNames starts as the lesson navigator's list from the base class, so this
-            // duplicate check is made against lesson names.
+            // LessonsNames is the practice navigator's list, so this duplicate check is made
+            // against practice names.
             if (LessonsNames.Contains(LessonName))
             {
                 // With no failure handler attached, a duplicate name is silently ignored.

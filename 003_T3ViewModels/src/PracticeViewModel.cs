@@ -225,6 +225,7 @@ namespace T3ViewModels
             }
 
             NextLessonCommand = new DelegateCommand<object>(NavigateNextPractice, x => true);
+            PreviousLessonCommand = new DelegateCommand<object>(NavigatePreviousPractice, PrevCanExe);
 
             // Can run only while a lesson name is selected. SelectCommandExecute clears the field
             // directly, without raising Selected's change notification.
