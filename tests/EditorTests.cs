@@ -100,8 +100,9 @@ namespace CalviVel.Tests
             Assert.NotEqual(shown, vm.LessonText);
             vm.PreviousLessonCommand.Execute(null);
             Assert.Equal(shown, vm.LessonText);
-            while (vm.LessonText != "My own practice text. ")
+            if (vm.LessonText != "My own practice text. ")
                 vm.NextLessonCommand.Execute(null);
+            Assert.Equal("My own practice text. ", vm.LessonText);
             vm.InputKey('M');
             Assert.Equal(100.0 / vm.LessonText.Length, vm.CurrentStatistics.Progress, 6);
 
