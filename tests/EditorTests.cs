@@ -54,6 +54,7 @@ namespace CalviVel.Tests
         {
             Program.SignIn();
             var creator = new PracticeCreator();
+            var eraser = new PracticeEraser();
             bool created = false;
             string failure = null;
             creator.OnLessonCreated += () => created = true;
@@ -70,9 +71,20 @@ namespace CalviVel.Tests
             creator.Create("Home row", "Sugar is sweet.");
             Assert.Null(failure);
             Assert.Contains("Home row", PracticeNavigator.GetNavigator().GetPractices());
-            new PracticeEraser { Selected = "Home row" }.DeleteLessonCommand.Execute(null);
+            eraser.Selected = "Home row";
+            eraser.DeleteLessonCommand.Execute(null);
+            creator.Create("Home row", "Sugar is sweet.");
+            Assert.Null(failure);
+            Assert.Single(PracticeNavigator.GetNavigator().GetPractices(), n => n == "Home row");
 
-            var eraser = new PracticeEraser { Selected = "Poem" };
+            new LessonCreator().Create("Scales", "asdf jkl;");
+            new LessonEraser { Selected = "Scales" }.DeleteLessonCommand.Execute(null);
+            Assert.Equal(PracticeNavigator.GetNavigator().GetPractices(), eraser.LessonsNames);
+            creator.Create("Poem", "Violets are blue.");
+            Assert.NotNull(failure);
+            eraser.Selected = "Home row";
+            eraser.DeleteLessonCommand.Execute(null);
+            eraser.Selected = "Poem";
             Assert.Contains("Poem", eraser.LessonsNames);
             eraser.DeleteLessonCommand.Execute(null);
             Assert.DoesNotContain("Poem", PracticeNavigator.GetNavigator().GetPractices());
@@ -93,7 +105,11 @@ namespace CalviVel.Tests
 
             new PracticeCreator().Create("Own words", "  My own practice text.");
             new PracticeCreator().Create("More words", "Another text.");
+            // As the window's radio buttons do: the choice made, the other cleared.
             vm.IsUserDefined = true;
+            vm.IsMachineGenerated = false;
+            vm.LessonOptions.IsMachineGenerated = true;
+            Assert.True(vm.PreviousLessonCommand.CanExecute(null));
             vm.NextLessonCommand.Execute(null);
             string shown = vm.LessonText;
             vm.NextLessonCommand.Execute(null);

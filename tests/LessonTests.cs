@@ -77,6 +77,9 @@ namespace CalviVel.Tests
             Assert.True(vm.PreviousLessonCommand.CanExecute(null));
             vm.PreviousLessonCommand.Execute(null);
             Assert.StartsWith("Stage " + stage + " -", vm.LessonName);
+            vm.NextLessonCommand.Execute(null);
+            Assert.StartsWith("Stage " + (stage + 1) + " -", vm.LessonName);
+            Assert.Equal(stage + 1, StudentViewModel.GetStudents().Single(s => s.Username == Program.MainUser).Stage);
             long lastStage = (long)Program.Query("select max(stage) from lessons")[0][0];
             while (vm.NextLessonCommand.CanExecute(null))
                 vm.NextLessonCommand.Execute(null);

@@ -312,9 +312,10 @@ namespace T3Models
             else if (Options.GetSettings().LessonMode == LessonMode.MachineGenerated)
                 return CurrentLesson = generator.NextLesson();
 
-            // The stage always rises first, for both a cached lesson and a fresh query, so
-            // QueryCurrentLesson reads the new stage.
+            // The stage always rises and is stored first, for both a cached lesson and a fresh
+            // query, so QueryCurrentLesson reads the new stage.
             Student.CurrentStudent.Stage++;
+            Student.CurrentStudent.UpdateStage();
 
             // Lessons already visited are replayed from the list before any new one is queried.
             if (currentLessonNumber < lessonsCount)
@@ -324,7 +325,6 @@ namespace T3Models
                 CurrentLesson = lessons[currentLessonNumber - 1];
                 return CurrentLesson;
             }
-            else Student.CurrentStudent.UpdateStage();
             return QueryCurrentLesson();
         }
 

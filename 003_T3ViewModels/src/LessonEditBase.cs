@@ -60,8 +60,8 @@ namespace T3ViewModels
             get { return lessonNames; }
             set
             {
-                // The setter raises OnLessonNamesChanged as well, so one reload fires that event
-                // twice.
+                // The setter raises OnLessonNamesChanged as well, so one lesson-names reload fires
+                // that event twice. The practice editors reload through this setter alone.
                 lessonNames = value;
                 if(OnLessonNamesChanged != null)
                     OnLessonNamesChanged();
@@ -73,11 +73,11 @@ namespace T3ViewModels
         {
             LessonsNames = LessonNavigator.GetNavigator().StudentLessonNames;
             // Static event: every editor instance stays subscribed and alive for the life of the
-            // process.
+            // process. The practice editors swap it for the practice navigator's event.
             LessonNavigator.OnLessonNamesChanged += new Action(LessonNavigator_OnLessonNamesChanged);
         }
 
-        void LessonNavigator_OnLessonNamesChanged()
+        protected void LessonNavigator_OnLessonNamesChanged()
         {
             if (OnLessonNamesChanged != null)
                 OnLessonNamesChanged();

@@ -18,8 +18,11 @@ namespace T3ViewModels
         {
             CreateNewLessonCommand = new DelegateCommand<object>(Execute, (x) => true);
             // Replaces the lesson names loaded by the base constructor, so a new name is checked
-            // against the practices.
+            // against the practices, and reloads them whenever the practice navigator says they
+            // changed.
             LessonsNames = PracticeNavigator.GetNavigator().StudentLessonNames;
+            LessonNavigator.OnLessonNamesChanged -= LessonNavigator_OnLessonNamesChanged;
+            PracticeNavigator.OnLessonNamesChanged += () => LessonsNames = PracticeNavigator.GetNavigator().StudentLessonNames;
         }
 
         private void Execute()

@@ -14,9 +14,11 @@ namespace T3ViewModels
         public PracticeEraser() : base()
         {
             DeleteLessonCommand = new DelegateCommand<object>(Execute, (o) => !String.IsNullOrEmpty(Selected));
-            // Replaces the lesson names loaded by the base constructor. A later lesson-names
-            // change event reloads the lesson list again.
+            // Replaces the lesson names loaded by the base constructor, and reloads the practice
+            // names whenever the practice navigator says they changed.
             LessonsNames = PracticeNavigator.GetNavigator().StudentLessonNames;
+            LessonNavigator.OnLessonNamesChanged -= LessonNavigator_OnLessonNamesChanged;
+            PracticeNavigator.OnLessonNamesChanged += () => LessonsNames = PracticeNavigator.GetNavigator().StudentLessonNames;
         }
 
         private void Execute()

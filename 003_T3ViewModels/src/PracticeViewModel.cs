@@ -289,12 +289,12 @@ namespace T3ViewModels
 
         bool PrevCanExe(object o)
         {
-            if (LessonOptions.IsMachineGenerated)
+            if (IsMachineGenerated)
             {
                 return false;
             }
 
-            if (LessonNavigator.CanGoBack(null))
+            if (IsUserDefined)
             {
                 return true;
             }
