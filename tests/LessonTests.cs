@@ -77,6 +77,7 @@ namespace CalviVel.Tests
             Assert.True(vm.PreviousLessonCommand.CanExecute(null));
             vm.PreviousLessonCommand.Execute(null);
             Assert.StartsWith("Stage " + stage + " -", vm.LessonName);
+            Assert.Equal(vm.LessonName, LessonNavigator.GetNavigator().GetCurrentLesson().Name);
             vm.NextLessonCommand.Execute(null);
             Assert.StartsWith("Stage " + (stage + 1) + " -", vm.LessonName);
             Assert.Equal(stage + 1, StudentViewModel.GetStudents().Single(s => s.Username == Program.MainUser).Stage);
@@ -84,6 +85,7 @@ namespace CalviVel.Tests
             while (vm.NextLessonCommand.CanExecute(null))
                 vm.NextLessonCommand.Execute(null);
             Assert.StartsWith("Stage " + lastStage + " -", vm.LessonName);
+            Assert.Equal(vm.LessonName, LessonNavigator.GetNavigator().GetCurrentLesson().Name);
             Assert.Equal(lastStage, StudentViewModel.GetStudents().Single(s => s.Username == Program.MainUser).Stage);
 
             vm.LessonOptions.IsMachineGenerated = true;
@@ -164,6 +166,25 @@ namespace CalviVel.Tests
             Assert.True(time > 0);
             Assert.Equal(2 * time, double.Parse(second[4], CultureInfo.InvariantCulture), 6);
             Assert.Equal(first[1], second[1]);
+
+            // A session at another speed weighs as much as each stored one.
+            var stored = Program.Query("select averageSpeed, sessionsCount from annHistory where date = @p0", today).Single();
+            double speed = (double)stored[0], sessions = (double)stored[1];
+            History.AverageSpeed = speed + 30;
+            HistoryVM.RegisterHistory();
+            Assert.Equal(Math.Round(speed + 30 / (sessions + 1), 2),
+                (double)Program.Query("select averageSpeed from annHistory where date = @p0", today).Single()[0], 6);
+            // Minutes and seconds, and whole years between two dates.
+            Assert.Equal(1.05, TDateConvetor.ConvertToMinutes(65));
+            Assert.Equal(10, TDate.YearDifference("1/5/2020", "1/2/2010"));
+            Assert.Equal(9, TDate.YearDifference("1/2/2020", "2/2/2010"));
+
+            // A student whose history table is missing: the query fails, and the database still
+            // answers after it.
+            Program.Register("Dan Brown", "dan");
+            Program.Query("drop table danHistory");
+            Assert.ThrowsAny<Exception>(() => new HistoryVM());
+            Assert.True(StudentViewModel.UsernameExist("dan"));
         }
     }
 }

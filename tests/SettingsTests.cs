@@ -15,6 +15,8 @@ namespace CalviVel.Tests
             Program.SignIn();
             var options = new LessonOptions { IsMachineGenerated = true, GenerationBase = "Least Accurate" };
             Assert.False(new SettingsVm().SoundOn);
+            options.IsUserConfig = true;
+            Options.GetSettings().LessonFontSize = 18;
             SettingsVm.SaveSettings();
 
             options.GenerationBase = "Slowest";
@@ -25,6 +27,8 @@ namespace CalviVel.Tests
             Assert.Equal(LessonMode.MachineGenerated, Options.GetSettings().LessonMode);
             Assert.Equal(GenerationBase.LeastAccurate, Options.GetSettings().GenerationBase);
             Assert.False(Options.GetSettings().SoundOn);
+            Assert.True(Options.GetSettings().IsUserConfig);
+            Assert.Equal(18, Options.GetSettings().LessonFontSize);
             new LessonOptions { IsUserDefined = true };
             SettingsVm.SaveSettings();
         }

@@ -77,6 +77,8 @@ namespace CalviVel.Tests
         {
             Program.SignIn();
             Program.Register("Carl Young", "carl");
+            Assert.Equal(StudentViewModel.GetStudents().Count, Student.GetStudentCount());
+            Assert.Equal("Carl Young", new Student("carl").Name);
             Program.Select("carl");
             var vm = new StudentViewModel();
             Assert.Equal("Lock Account", vm.LockStatus);
@@ -85,7 +87,9 @@ namespace CalviVel.Tests
             var login = new LoginViewModel();
             login.Selected = login.Users.Single(s => s.Username == "carl");
             Assert.True(login.IsAccountLocked);
-            Assert.Equal("secret", login.StudentPassword);
+            Assert.DoesNotContain("secret", login.StudentPassword);
+            Assert.True(StudentAccount.CheckPassword(login.Selected, "secret"));
+            Assert.False(StudentAccount.CheckPassword(login.Selected, "Secret"));
             Assert.Equal("Unlock Account", vm.LockStatus);
 
             vm.UnlockAccount();

@@ -10,8 +10,8 @@ namespace T3Models
     public static class DataConnection
     {
         /// <summary>
-        /// One connection and one command are shared by every caller, so parameters added by one
-        /// query stay on the command for the next.
+        /// One connection and one command are shared by every caller, so each query clears the
+        /// parameters of the one before.
         /// </summary>
         private static SQLiteConnection con;
         private static SQLiteCommand comm;

@@ -116,27 +116,34 @@ namespace T3Models
         {
             DataConnection.Connection.Open();
             // Each student has a table named username plus "History"; the table must exist or the
-            // query throws.
-            DataConnection.Command.CommandText = "select * from " + QuoteTableName(Student.CurrentStudent.Username + "History");
-            var reader = DataConnection.Command.ExecuteReader();
-
-            var retval = new List<List<string>>();
-            if (reader.HasRows)
+            // query throws, and the connection is closed all the same.
+            try
             {
-                while (reader.Read())
+                DataConnection.Command.CommandText = "select * from " + QuoteTableName(Student.CurrentStudent.Username + "History");
+                var reader = DataConnection.Command.ExecuteReader();
+
+                var retval = new List<List<string>>();
+                if (reader.HasRows)
                 {
-                    var item = new List<string>() { 
-                    reader["Date"].ToString(),
-                    reader["AverageSpeed"].ToString(),
-                    reader["AverageAccuracy"].ToString(),
-                    reader["AverageTrueAccuracy"].ToString(),
-                    reader["totalTime"].ToString()
-                };
-                    retval.Add(item);
+                    while (reader.Read())
+                    {
+                        var item = new List<string>() { 
+                        reader["Date"].ToString(),
+                        reader["AverageSpeed"].ToString(),
+                        reader["AverageAccuracy"].ToString(),
+                        reader["AverageTrueAccuracy"].ToString(),
+                        reader["totalTime"].ToString()
+                    };
+                        retval.Add(item);
+                    }
                 }
+                DataConnection.CloseConnection(reader);
+                return retval;
             }
-            DataConnection.CloseConnection(reader);
-            return retval;
+            finally
+            {
+                DataConnection.CloseConnection();
+            }
         }
 
         /// <summary>
@@ -185,52 +192,61 @@ namespace T3Models
             
             //fetch data from the database if present
             DataConnection.Command.CommandText = "select * from " + historyTable + " where date == @date;";
-            // The command is shared, so this @date stays on it and is added again below with the
-            // same value.
+            // The command is shared, so the parameters of earlier queries are cleared first.
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@date", thedate);
             DataConnection.Connection.Open();
-            var reader = DataConnection.Command.ExecuteReader();
-            int sessions = 1;
-            if (reader.HasRows)
+            // The connection is closed even when a read or the update throws.
+            try
             {
-                reader.Read();
-                // sessions counts the stored sessions plus this one, e.g. 3 stored gives 4.
-                sessions += Convert.ToInt32(reader["sessionsCount"]);
-                //take the average of the new averages with the older
-                //values present in the database
-                History.averageSpeed = (History.averageSpeed + (double)reader["averageSpeed"]) / 2;
-                History.averageAccuracy = (History.averageAccuracy + (double)reader["averageAccuracy"]) / 2;
-                History.averageTrueAccuracy = (History.averageTrueAccuracy + (double)reader["averageTrueAccuracy"]) / 2;
-                // Total time adds up, unlike the averages, which are halved.
-                History.totalTimeInMins += Convert.ToDouble(reader["totaltime"]);
-                // The reader must close before the same command runs the update.
-                reader.Close();
+                var reader = DataConnection.Command.ExecuteReader();
+                int sessions = 1;
+                if (reader.HasRows)
+                {
+                    reader.Read();
+                    // sessions counts the stored sessions plus this one, e.g. 3 stored gives 4.
+                    sessions += Convert.ToInt32(reader["sessionsCount"]);
+                    //take the average of the new averages with the older
+                    //values present in the database, each stored session weighing as much as
+                    //this one
+                    History.averageSpeed = (History.averageSpeed + (double)reader["averageSpeed"] * (sessions - 1)) / sessions;
+                    History.averageAccuracy = (History.averageAccuracy + (double)reader["averageAccuracy"] * (sessions - 1)) / sessions;
+                    History.averageTrueAccuracy = (History.averageTrueAccuracy + (double)reader["averageTrueAccuracy"] * (sessions - 1)) / sessions;
+                    // Total time adds up, unlike the averages.
+                    History.totalTimeInMins += Convert.ToDouble(reader["totaltime"]);
+                    // The reader must close before the same command runs the update.
+                    reader.Close();
 
-                // Five statements run in one call, each keyed by the date row.
-                DataConnection.Command.CommandText = "update " + historyTable + " set averageSpeed = @avSpeed where date = @date; update " +
-                    historyTable + " set averageAccuracy = @avAccuracy where date = @date;" +
-                    "update " + historyTable + " set averageTrueAccuracy = @avTrueAccuracy where date = @date;" +
-                    "update " + historyTable + " set totaltime = @totaltime where date = @date;" +
-                    "update " + historyTable + " set sessionsCount = @sessions where date = @date;";
+                    // Five statements run in one call, each keyed by the date row.
+                    DataConnection.Command.CommandText = "update " + historyTable + " set averageSpeed = @avSpeed where date = @date; update " +
+                        historyTable + " set averageAccuracy = @avAccuracy where date = @date;" +
+                        "update " + historyTable + " set averageTrueAccuracy = @avTrueAccuracy where date = @date;" +
+                        "update " + historyTable + " set totaltime = @totaltime where date = @date;" +
+                        "update " + historyTable + " set sessionsCount = @sessions where date = @date;";
+                }
+                else
+                {                
+                    //other wise log a new record in the database
+                    reader.Close();
+                    DataConnection.Command.CommandText = "insert into " + historyTable + " (date,averagespeed,averageaccuracy,averagetrueaccuracy,totaltime,sessionsCount) values(" +
+                            "@date, @avSpeed, @avAccuracy,@avTrueAccuracy, @totaltime,@sessions);";
+                }
+                
+                DataConnection.Command.Parameters.Clear();
+                DataConnection.Command.Parameters.AddWithValue("@date", thedate);
+                DataConnection.Command.Parameters.AddWithValue("@avSpeed", Math.Round(History.averageSpeed, 2));
+                DataConnection.Command.Parameters.AddWithValue("@avAccuracy", Math.Round(History.averageAccuracy, 2));
+                DataConnection.Command.Parameters.AddWithValue("@avTrueAccuracy", Math.Round(History.averageTrueAccuracy, 2));
+                // Total time is stored unrounded, unlike the averages.
+                DataConnection.Command.Parameters.AddWithValue("@totaltime", History.totalTimeInMins);
+                DataConnection.Command.Parameters.AddWithValue("@sessions", sessions);
+                
+                DataConnection.Command.ExecuteNonQuery();
             }
-            else
-            {                
-                //other wise log a new record in the database
-                reader.Close();
-                DataConnection.Command.CommandText = "insert into " + historyTable + " (date,averagespeed,averageaccuracy,averagetrueaccuracy,totaltime,sessionsCount) values(" +
-                        "@date, @avSpeed, @avAccuracy,@avTrueAccuracy, @totaltime,@sessions);";
+            finally
+            {
+                DataConnection.CloseConnection();
             }
-            
-            DataConnection.Command.Parameters.AddWithValue("@date", thedate);
-            DataConnection.Command.Parameters.AddWithValue("@avSpeed", Math.Round(History.averageSpeed, 2));
-            DataConnection.Command.Parameters.AddWithValue("@avAccuracy", Math.Round(History.averageAccuracy, 2));
-            DataConnection.Command.Parameters.AddWithValue("@avTrueAccuracy", Math.Round(History.averageTrueAccuracy, 2));
-            // Total time is stored unrounded, unlike the averages.
-            DataConnection.Command.Parameters.AddWithValue("@totaltime", History.totalTimeInMins);
-            DataConnection.Command.Parameters.AddWithValue("@sessions", sessions);
-            
-            DataConnection.Command.ExecuteNonQuery();
-            DataConnection.CloseConnection();
         }
     }
 }

@@ -50,6 +50,7 @@ namespace T3Models
             // this is the same table as "Lessons".
             DataConnection.Command.CommandText = "delete from " + QuoteTableName(Student.CurrentStudent.Username + "lessons") + " where name = @name";
             // Every row with this name is deleted, since names are matched, not ids.
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Connection.Open();
             DataConnection.Command.ExecuteNonQuery();
@@ -66,14 +67,22 @@ namespace T3Models
         {
             DataConnection.Connection.Open();
 
-            // Only name and text are set; id and stage rely on the table's defaults.
-            DataConnection.Command.CommandText = "insert  into " + QuoteTableName(Student.CurrentStudent.Username + "Lessons") + " (name, lesson) values(@name, @lesson);";
+            // Only name and text are set; id and stage rely on the table's defaults. A failed
+            // insert still closes the connection.
+            try
+            {
+                DataConnection.Command.CommandText = "insert  into " + QuoteTableName(Student.CurrentStudent.Username + "Lessons") + " (name, lesson) values(@name, @lesson);";
 
-            DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
-            DataConnection.Command.Parameters.AddWithValue("@lesson", lessonText);
+                DataConnection.Command.Parameters.Clear();
+                DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
+                DataConnection.Command.Parameters.AddWithValue("@lesson", lessonText);
 
-            DataConnection.Command.ExecuteNonQuery();
-            DataConnection.Connection.Close();
+                DataConnection.Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DataConnection.Connection.Close();
+            }
         }
 
         /// <summary>
@@ -86,6 +95,7 @@ namespace T3Models
             // This queries the shared "lessons" table, not the current student's table.
             DataConnection.Command.CommandText = "select name from lessons where name = @name";
 
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Connection.Open();
             var reader = DataConnection.Command.ExecuteReader();
@@ -163,6 +173,7 @@ namespace T3Models
             // Every lesson with this name gets the new text.
             DataConnection.Command.CommandText = "update " + QuoteTableName(Student.CurrentStudent.Username + "Lessons") + " set lesson = @lessontext where name = @lessonName;";
 
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@lessontext", lessonText);
             DataConnection.Command.Parameters.AddWithValue("@lessonName", lessonName);
             DataConnection.Connection.Open();
@@ -180,6 +191,7 @@ namespace T3Models
         {
             DataConnection.Command.CommandText = "select name from " + QuoteTableName(Student.CurrentStudent.Username + "lessons") + " where name = @name";
 
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Connection.Open();
             var reader = DataConnection.Command.ExecuteReader();

@@ -9,8 +9,8 @@ namespace T3Models
     public class LessonGenerator
     {
         /// <summary>
-        /// Index into characters for the back button; it points just past the last generated
-        /// letter.
+        /// Index into characters for the back button; it points just past the letter of the lesson
+        /// shown.
         /// </summary>
         private int charCount;
 
@@ -102,8 +102,8 @@ namespace T3Models
                 //above
                 List<String> finalList = new List<string>();
 
-                // Words under four letters are glued in pairs to add short bursts; if none exist,
-                // the indexing below throws.
+                // Words under four letters are glued in pairs to add short bursts, when there are
+                // any.
                 var smallWords = words.Where(x => x.Length < 4).ToList();
                 // If no word matched, words is empty and Random.Next(0, 0) gives 0, so words[0]
                 // throws.
@@ -111,7 +111,7 @@ namespace T3Models
                 {
                     var pos = this.random.Next(0, words.Count);
                     var currentword = words[pos];
-                    if (this.random.Next(0, 3) == 1)
+                    if (smallWords.Count > 0 && this.random.Next(0, 3) == 1)
                     {
                         finalList.Add(smallWords[this.random.Next(0, smallWords.Count)]+
                             smallWords[this.random.Next(0, smallWords.Count)]);
@@ -182,13 +182,13 @@ namespace T3Models
         /// </summary>
         public Lesson PreviousLesson()
         {
-            // Steps back past the letter just shown; at the start it stays at the current lesson.
-            charCount--;
-            if (charCount >= 0)
+            // Steps back to the letter before the one just shown; at the start it stays at the
+            // current lesson.
+            if (charCount > 1)
             {
-                return GenerateLessonFromDictionary(characters[charCount]);
+                charCount--;
+                return GenerateLessonFromDictionary(characters[charCount - 1]);
             }
-            charCount = 0;            
             return CurrentLesson;
         }
 

@@ -74,9 +74,8 @@ namespace T3Models
         public LessonManager(Lesson lesson)
             : this()
         {
-            // The constructor assigns the field directly, so NextCharacter is not set from this
-            // lesson.
-            this.lesson = lesson;
+            // Set through the property, so NextCharacter shows the lesson's first character.
+            this.Lesson = lesson;
         }
 
         List<int> errorIndexs = new List<int>();
@@ -309,8 +308,8 @@ namespace T3Models
             //update current stats
             CurrentStats.Errors = errors;
             CurrentStats.CorrectedErrors = correctedErrors;
-            // Total errors here add uncorrected and corrected, unlike meter.TotalErrors.
-            CurrentStats.TotalErrors = errors + correctedErrors;
+            // errors already counts the corrected mistakes, since it never goes down.
+            CurrentStats.TotalErrors = errors;
 
             //update meters
             meter.Errors = errorIndexs.Count;

@@ -107,6 +107,7 @@ namespace T3Models
             // before this runs for the new lesson to match it.
             DataConnection.Command.CommandText = "select lesson, name, notesPath from lessons where stage = @level";
             //adding the parameters to the query
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@level", Student.CurrentStudent.Stage);
             DataConnection.Connection.Open();
 
@@ -193,6 +194,7 @@ namespace T3Models
             // The table name comes from the username and cannot be a parameter, so it is quoted by
             // SqlIdentifier; only the lesson name is bound.
             DataConnection.Command.CommandText = $"select * from {table} where name = @name;";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Connection.Open();
 
@@ -290,7 +292,7 @@ namespace T3Models
                 {
                     Student.CurrentStudent.Stage--;
                     Student.CurrentStudent.UpdateStage();
-                    return QueryCurrentLesson(true);
+                    return CurrentLesson = QueryCurrentLesson(true);
                 }
             }
 
@@ -325,7 +327,7 @@ namespace T3Models
                 CurrentLesson = lessons[currentLessonNumber - 1];
                 return CurrentLesson;
             }
-            return QueryCurrentLesson();
+            return CurrentLesson = QueryCurrentLesson();
         }
 
         public Lesson GetCurrentLesson()
@@ -338,7 +340,7 @@ namespace T3Models
             else if (Options.GetSettings().LessonMode == LessonMode.MachineGenerated)
                 return generator.CurrentLesson;
 
-            return QueryCurrentLesson();
+            return CurrentLesson = QueryCurrentLesson();
 
         }
 
@@ -346,6 +348,7 @@ namespace T3Models
         {
             string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "Lessons");
             DataConnection.Command.CommandText = $"insert into {table} (name,lesson) values(@name , @lesson);";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Command.Parameters.AddWithValue("@lesson", lessonText);
             DataConnection.Connection.Open();
@@ -386,6 +389,7 @@ namespace T3Models
             if (Student.CurrentStudent != null && Options.GetSettings().LessonMode == LessonMode.TutorLessons)
             {
                 DataConnection.Command.CommandText = "select count(*) from lessons where stage > @stage";
+                DataConnection.Command.Parameters.Clear();
                 DataConnection.Command.Parameters.AddWithValue("@stage", Student.CurrentStudent.Stage);
                 DataConnection.Connection.Open();
                 long higher = Convert.ToInt64(DataConnection.Command.ExecuteScalar());

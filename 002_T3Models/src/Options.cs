@@ -244,8 +244,7 @@ namespace T3Models
                 {
                     Options opts = (Options)bf.Deserialize(fileStream);
                     // Copying field by field into the new instance raises OnSettingChanged for
-                    // each value. LessonFontSize and IsUserConfig are not copied and keep their
-                    // defaults.
+                    // each value.
                     settings.GenerationBase = opts.gBase;
                     settings.LessonLength = opts.LessonLength;
                     settings.LessonMode = opts.LessonMode;
@@ -254,6 +253,8 @@ namespace T3Models
                     settings.WordLength = opts.wordLength;
                     settings.LessonWindowHeight = opts.LessonWindowHeight;
                     settings.LessonWindowWidth = opts.LessonWindowWidth;
+                    settings.LessonFontSize = opts.LessonFontSize;
+                    settings.IsUserConfig = opts.IsUserConfig;
                     
                 }
             }

@@ -14,6 +14,7 @@ namespace T3Models
         {
             string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "practice");
             DataConnection.Command.CommandText = $"delete from {table} where name = @name";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
             DataConnection.Connection.Open();
             DataConnection.Command.ExecuteNonQuery();
@@ -23,12 +24,20 @@ namespace T3Models
         public static void CreateLesson(string lessonName, string lessonText)
         {
             DataConnection.Connection.Open();
-            string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "Practice");
-            DataConnection.Command.CommandText = $"insert  into {table} (name, text) values(@name, @lesson);";
-            DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
-            DataConnection.Command.Parameters.AddWithValue("@lesson", lessonText);
-            DataConnection.Command.ExecuteNonQuery();
-            DataConnection.Connection.Close();
+            // A failed insert still closes the connection.
+            try
+            {
+                string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "Practice");
+                DataConnection.Command.CommandText = $"insert  into {table} (name, text) values(@name, @lesson);";
+                DataConnection.Command.Parameters.Clear();
+                DataConnection.Command.Parameters.AddWithValue("@name", lessonName);
+                DataConnection.Command.Parameters.AddWithValue("@lesson", lessonText);
+                DataConnection.Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DataConnection.Connection.Close();
+            }
         }
     }
     [Serializable]
@@ -255,6 +264,7 @@ namespace T3Models
             // and quotes gives quote.
             string word = textCategory.Substring(0, textCategory.LastIndexOf('s'));
             DataConnection.Command.CommandText = $"select {word} from {textCategory} where id = @id";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@id", random);
             SQLiteDataReader _redr = DataConnection.Command.ExecuteReader();
             string output = "";
@@ -272,6 +282,7 @@ namespace T3Models
             DataConnection.Connection.Open();
             string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "Practice");
             DataConnection.Command.CommandText = $"select text from {table} where name = @name";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", selected);
             SQLiteDataReader redr = DataConnection.Command.ExecuteReader();
             string output = "";

@@ -128,8 +128,8 @@ namespace T3Models
             DataConnection.Connection.Open();
             DataConnection.Command.CommandText = "select * from students where username == @username";
             SQLiteDataReader read;
-            // Parameters are added to the shared command and are not cleared here; a name that is
-            // already present may clash or stay in place for the next query.
+            // The command is shared, so the parameters of earlier queries are cleared first.
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@username", studentUsername);
 
             read = DataConnection.Command.ExecuteReader();
@@ -163,6 +163,15 @@ namespace T3Models
         public Student(string studentUsername)
         {
             MakeStudent(studentUsername);
+            // MakeStudent fills the current student; this instance takes its values when the
+            // username was found.
+            Student made = currentStudent;
+            if (made != null && made.Username == studentUsername)
+            {
+                Id = made.Id; Name = made.Name; Username = made.Username; Password = made.Password;
+                Stage = made.Stage; Gender = made.Gender; DOB = made.DOB; CreationDate = made.CreationDate;
+                IsLocked = made.IsLocked;
+            }
         }
 
 
@@ -172,13 +181,20 @@ namespace T3Models
         internal void UpdateStage()
         {
             // Stage is read from this instance, so set it before calling. The connection is opened
-            // after the command is prepared and closed at once.
+            // after the command is prepared and closed at once, even when the update throws.
             DataConnection.Command.CommandText = "update students set stage = @level where username =@username";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@level", this.Stage);
             DataConnection.Command.Parameters.AddWithValue("@username", this.Username);
             DataConnection.Connection.Open();
-            DataConnection.Command.ExecuteNonQuery();
-            DataConnection.Connection.Close();
+            try
+            {
+                DataConnection.Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DataConnection.Connection.Close();
+            }
         }
 
 
@@ -206,9 +222,10 @@ namespace T3Models
             DataConnection.Command.CommandText = "select username from students";
             SQLiteDataReader read = DataConnection.Command.ExecuteReader();
 
-            // StepCount counts the rows the reader has stepped through, not the rows in the table;
-            // the result depends on how the provider fills it before the first Read.
-            int count = read.StepCount;
+            // Every row is stepped through and counted.
+            int count = 0;
+            while (read.Read())
+                count++;
 
             DataConnection.CloseConnection(read);
             return count;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SQLite;
 using System.IO;
+using System.Security.Cryptography;
 
 namespace T3Models
 {
@@ -59,14 +60,22 @@ namespace T3Models
         {
             DataConnection.Connection.Open();
             // The row delete and the three drop statements run as one batch in a single call. If
-            // one table is missing, execution stops at that statement.
-            DataConnection.Command.CommandText = "delete from students where username == @username; "
-                + "drop table " + QuoteTable("Lessons") + "; "
-                +"drop table " + QuoteTable("History") + "; "
-                +"drop table " + QuoteTable("Practice") + ";";
-            DataConnection.Command.Parameters.AddWithValue("@username", student.Username);
-            DataConnection.Command.ExecuteNonQuery();
-            DataConnection.CloseConnection();
+            // one table is missing, execution stops at that statement, and the connection is
+            // closed all the same.
+            try
+            {
+                DataConnection.Command.CommandText = "delete from students where username == @username; "
+                    + "drop table " + QuoteTable("Lessons") + "; "
+                    +"drop table " + QuoteTable("History") + "; "
+                    +"drop table " + QuoteTable("Practice") + ";";
+                DataConnection.Command.Parameters.Clear();
+                DataConnection.Command.Parameters.AddWithValue("@username", student.Username);
+                DataConnection.Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DataConnection.CloseConnection();
+            }
 
             string[] files = Directory.GetFiles(DataConnection.DataFolder);
             // Per-student files are named username plus one of these suffixes plus ".dat".
@@ -88,7 +97,7 @@ namespace T3Models
 
 
         /// <summary>
-        /// Saves a student password, and updates his lock status to be true.
+        /// Saves a salted hash of the student password, and updates his lock status to be true.
         /// </summary>
         /// <param name="password">
         /// The password, plain text.
@@ -99,8 +108,9 @@ namespace T3Models
             // Both updates share the @username parameter and run in one batch.
             DataConnection.Command.CommandText = "update students set password = @password where username =@username; " +
                 "update students set isLocked = 1 where username =@username;";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@username", student.Username);
-            DataConnection.Command.Parameters.AddWithValue("@password", password);
+            DataConnection.Command.Parameters.AddWithValue("@password", HashPassword(password));
             DataConnection.Command.ExecuteNonQuery();
             DataConnection.CloseConnection();
         }
@@ -115,6 +125,7 @@ namespace T3Models
             // The password is cleared to an empty string, not set to null.
             DataConnection.Command.CommandText = "update students set password = '' where username == @username; " +
                 "update students set isLocked = 0 where username == @username;";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@username", student.Username);
             DataConnection.Command.ExecuteNonQuery();
             DataConnection.CloseConnection();
@@ -131,6 +142,35 @@ namespace T3Models
             CreateUserDefinedLessonsTable();
             CreateUserDefinedPracticeTable();
             PopulateUserDefLessonsWithDefault();
+        }
+
+
+        /// <summary>
+        /// Hashes a password with a new random salt. The salt and the hash are stored together as
+        /// "salt:hash" in base 64, so the password itself is never stored.
+        /// </summary>
+        private static string HashPassword(string password)
+        {
+            using (var hash = new Rfc2898DeriveBytes(password, 16, 10000))
+            {
+                return Convert.ToBase64String(hash.Salt) + ":" + Convert.ToBase64String(hash.GetBytes(32));
+            }
+        }
+
+
+        /// <summary>
+        /// Checks a typed password against the one the student locked the account with. A password
+        /// stored before passwords were hashed is compared as it is.
+        /// </summary>
+        public static bool CheckPassword(Student student, string password)
+        {
+            string[] parts = student.Password.Split(':');
+            if (parts.Length != 2)
+                return student.Password == password;
+            using (var hash = new Rfc2898DeriveBytes(password, Convert.FromBase64String(parts[0]), 10000))
+            {
+                return Convert.ToBase64String(hash.GetBytes(32)) == parts[1];
+            }
         }
 
 
@@ -171,8 +211,8 @@ namespace T3Models
             {
                 DataConnection.Command.CommandText = "insert into " + QuoteTable("Lessons")
                     + " (name, lesson) values(@name, @lesson)";
-                // Each loop pass adds @name and @lesson to the same shared command again; the
-                // values bound on later passes depend on how the provider treats repeated names.
+                // Each loop pass binds its own @name and @lesson on the shared command.
+                DataConnection.Command.Parameters.Clear();
                 DataConnection.Command.Parameters.AddWithValue("@name", l.Name);
                 DataConnection.Command.Parameters.AddWithValue("@lesson", l.LessonText);
                 DataConnection.Command.ExecuteNonQuery();
@@ -226,6 +266,7 @@ namespace T3Models
             DataConnection.Connection.Open();
             DataConnection.Command.CommandText = "insert into students (name, username, gender, dob, stage, creationdate, islocked, " +
                 "password) values(@name, @username, @gender, @dob, @stage, @creationdate, @islocked, @password);";
+            DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", student.Name);
             DataConnection.Command.Parameters.AddWithValue("@username", student.Username);
             DataConnection.Command.Parameters.AddWithValue("@gender", student.Gender);

@@ -54,13 +54,14 @@ namespace T3Models
         {
             if (Student.CurrentStudent != null)
             {
-                // The path is recomputed on every call, but the cached instance is not, so after a
-                // change of student the old figures are saved under the new student's file.
-                path = Path.Combine(DataConnection.DataFolder,
+                // After a change of student the new student's figures are loaded, so they are saved
+                // under that student's file.
+                string studentPath = Path.Combine(DataConnection.DataFolder,
                     Student.CurrentStudent.Username + "stdPC.dat");
 
-                if (stdPerf == null)
+                if (stdPerf == null || path != studentPath)
                 {
+                    path = studentPath;
                     LoadStudentPerfomance();
                 }
                 // Older files, or a fresh instance, can lack LetterStats; it is created on demand

@@ -27,7 +27,8 @@ namespace T3Models
         {
             int mins = (int)seconds / 60;
             int secs = (int)seconds % 60;
-            return Convert.ToDouble(mins + "." + secs);
+            // Seconds take two digits, so 65 seconds give 1.05.
+            return Convert.ToDouble(mins + "." + secs.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
     public class TDate
@@ -50,10 +51,10 @@ namespace T3Models
         /// Returns the difference in years of the two dates given.
         /// </summary>
         /// <param name="date1">
-        /// The older date.
+        /// The newer date.
         /// </param>
         /// <param name="date2">
-        /// the newer date.
+        /// the older date.
         /// </param>
         /// <returns>
         ///  An int of the number of years difference. 0 if it doent exceed the year.
@@ -65,9 +66,10 @@ namespace T3Models
             string[] dArr1 = date1.Split('/');
             string[] dArr2 = date2.Split('/');
             int yrDiff = (Convert.ToInt32(dArr1[2]) - Convert.ToInt32(dArr2[2]));
-            // One year is taken off only when date1's month exceeds date2's by more than one; days
-            // are ignored. Example: 1/5/2020 against 1/2/2010 gives 10 - 1 = 9.
-            if ((Convert.ToInt32(dArr1[1]) - Convert.ToInt32(dArr2[1])) > 1)
+            // One year is taken off when date1's day and month come before date2's in the year.
+            // Example: 1/5/2020 against 1/2/2010 gives 10, and 1/2/2020 against 2/2/2010 gives 9.
+            int monthDiff = Convert.ToInt32(dArr1[1]) - Convert.ToInt32(dArr2[1]);
+            if (monthDiff < 0 || (monthDiff == 0 && Convert.ToInt32(dArr1[0]) < Convert.ToInt32(dArr2[0])))
                 --yrDiff;
 
             return yrDiff;

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using T3Models;
 using T3ViewModels;
 
 namespace CalviVel
@@ -97,9 +98,9 @@ namespace CalviVel
 
         private void btnProceed_Click(object sender, RoutedEventArgs e)
         {
-            // Plain string comparison against the view model's password; on mismatch the box is
+            // The typed password is checked against the stored hash; on mismatch the box is
             // cleared and refocused so the student can retry in place.
-            if (loginVM.StudentPassword != pwd.Password)
+            if (!StudentAccount.CheckPassword(loginVM.Selected, pwd.Password))
             {
                 Notifier.Show("Incorrect Password!");
                 pwd.Clear();
