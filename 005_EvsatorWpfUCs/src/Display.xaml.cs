@@ -45,8 +45,8 @@ namespace EvsatorWpfUCs
         public static DependencyProperty InputTextProperty = DependencyProperty.Register("InputText", typeof(string), typeof(Display), new FrameworkPropertyMetadata(InputTextPropertyChanged));
 
         /// <summary>
-        /// IsAtEnd is judged from the list counts, not from the string itself, and this runs before
-        /// Print adds the new character, so it lags one keystroke behind.
+        /// IsAtEnd is judged from the list counts, not from the string itself. A typed key runs this
+        /// before Print adds the character, so Caret_KeyPress judges it again after Print.
         /// </summary>
         private static void InputTextPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -137,9 +137,10 @@ namespace EvsatorWpfUCs
             Loaded += Display_Loaded;
             blinkTimer.Interval = TimeSpan.FromMilliseconds(600);
             blinkTimer.Tick += BlinkTimer_Tick;
-            // Runs for the life of the control; the rectangle blinks only while the hidden text
+            // Runs while the control is loaded; the rectangle blinks only while the hidden text
             // box has focus.
             blinkTimer.Start();
+            Unloaded += (sender, e) => blinkTimer.Stop();
         }
 
         private void BlinkTimer_Tick(object sender, EventArgs e)
@@ -169,7 +170,7 @@ namespace EvsatorWpfUCs
             double s = 0;
             if (InputText != null && InputText.Length > 0)
             {
-                 s = width * InputText.Length;
+                 s = width * inputList.Count;
             }
             stkInputTransform.X = stkOputTransform.X = ActualWidth / 2 - s;
         }
@@ -179,7 +180,7 @@ namespace EvsatorWpfUCs
             // Emptied on every key so the hidden box never builds up text.
             caret.Clear();
             // InputText is appended for every key, backspace and return included, so its length
-            // can drift from inputList.Count.
+            // can drift from inputList.Count, which counts the typed cells.
             InputText += e.KeyChar.ToString();
             // Once the lesson is full, further keys are dropped without drawing.
             if(inputList.Count == outputList.Count)
@@ -203,6 +204,7 @@ namespace EvsatorWpfUCs
             }
             // Restarts the green-to-black fade of the shared brush on each key.
             brush.BeginAnimation(SolidColorBrush.ColorProperty, colorAn);
+            IsAtEnd = inputList.Count >= outputList.Count;
             if (inputList.Count >= outputList.Count)
             {
                 RoutedPropertyChangedEventArgs<bool> args = new RoutedPropertyChangedEventArgs<bool>(false, true);
@@ -213,9 +215,11 @@ namespace EvsatorWpfUCs
         private void Display_Loaded(object sender, RoutedEventArgs e)
         {
             stkInputTransform.X = stkOputTransform.X = ActualWidth / 2;
-            caret.Focus();
-            // The text box is only put into the host once the control has loaded.
+            // The text box is only put into the host once the control has loaded, and is focused
+            // once it is hosted.
             cHost.Child = caret;
+            caret.Focus();
+            blinkTimer.Start();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -68,15 +69,16 @@ namespace EvsatorWpfUCs
             var current_x_offset = (double)0;
 
             // Lines are laid out from the text of the number, so every character of
-            // input_val.ToString() takes one slot of width. ToString uses the current culture, so
-            // the separator is '.' only under cultures that write it that way. A ',' separator, a
-            // '-' sign, or the 'E' and '+' of exponent notation have no case below. They draw
-            // nothing but still advance the offset, which leaves blank gaps.
+            // input_val.ToString() takes one slot of width. The text is written in the invariant
+            // culture, so the separator is always '.'. The 'E' and '+' of exponent notation have
+            // no case below. They draw nothing but still advance the offset, which leaves blank
+            // gaps.
             var input_val = (double)e.NewValue;
-            // This writes back the same value that was just set. WPF raises the changed callback
-            // only when the stored value differs, so setting an equal value here does not call
-            // this method again.
-            lcd_number.Value = input_val;
+            // This writes back the same value that was just set, as a current value, so a binding,
+            // style setter or animation that supplies Value stays in place. WPF raises the changed
+            // callback only when the stored value differs, so setting an equal value here does not
+            // call this method again.
+            lcd_number.SetCurrentValue(ValueProperty, input_val);
 
             // special case 
             if (input_val == 0)
@@ -184,11 +186,24 @@ namespace EvsatorWpfUCs
             // character width plus a gap, whether or not the character drew anything. With
             // FontSize 20, "12" puts the '1' in x 0..12 and the '2' in x 16..28, because each step
             // is 12 + 4 = 16.
-            foreach (var ch in input_val.ToString())
+            foreach (var ch in input_val.ToString(CultureInfo.InvariantCulture))
             {
                 switch (ch)
                 {
-
+                    // The minus sign is the middle bar alone, at 0.5 * FontSize.
+                    case '-':
+                        lcd_number.DrawingGrid.Children.Add(new Line
+                        {
+                            X1 = current_x_offset + lcd_number.FontSize * 0.12,
+                            X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
+                            Y1 = lcd_number.FontSize * 0.5,
+                            Y2 = lcd_number.FontSize * 0.5,
+                            Stroke = lcd_number.Foreground,
+                            StrokeThickness = lcd_number.FontSize * 0.14,
+                            StrokeEndLineCap = PenLineCap.Triangle,
+                            StrokeStartLineCap = PenLineCap.Triangle
+                        });
+                        break;
 
                     // The point is a short vertical stroke at the right edge of its slot, from 0.8
                     // * FontSize down to the bottom. With FontSize 20 it runs from y 16 to 20 at x

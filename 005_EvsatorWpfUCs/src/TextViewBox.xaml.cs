@@ -75,6 +75,8 @@ namespace EvsatorWpfUCs
       else
       {
         Write(e.KeyChar);
+        // Kept in the text, so a rebuild on resize shows the typed letters too.
+        text += e.KeyChar;
       }
       //to ensure the key event is raised at the end of both our actions
       if (OnKeyPress != null)
@@ -87,7 +89,8 @@ namespace EvsatorWpfUCs
       if (tb == null)
         return;
 
-      if (currentStkp.Children.Count < 3 && stkMain.Children.Count > 1)
+      // An empty last line is dropped, so the letter is taken from the line before it.
+      if (currentStkp.Children.Count == 0 && stkMain.Children.Count > 1)
       {
         lastStkp = stkMain.Children[stkMain.Children.Count - 2] as StackPanel;
         stkMain.Children.Remove(currentStkp);
@@ -99,7 +102,7 @@ namespace EvsatorWpfUCs
 
       tbInputList.Remove(tb);
       currentStkp.Children.Remove(tb);
-      this.text.Remove(Text.Length - 1);
+      this.text = this.text.Remove(this.text.Length - 1);
       lineWid -= wid;
       if (wordLetterCount > 0)
       {
@@ -124,6 +127,7 @@ namespace EvsatorWpfUCs
       this.stkMain.Children.Clear();
       lastStkp = null;
       currentStkp = null;
+      lineWordCount = 0;
       // Leaves an empty line so Write always has a current line.
       CreateNewLine();
     }

@@ -101,11 +101,13 @@ namespace EvsatorWpfUCs
                 case '\n':
                    HighLight(this.rIndex);
                    break;
+                case '1':
                 case 'a':
                 case 'q':
                 case 'z':
                     HighLight(this.lIndex);
                     break;
+                case '2':
                 case 's':
                 case 'w':
                 case 'x':
@@ -179,11 +181,12 @@ namespace EvsatorWpfUCs
 
         /// <summary>
         /// Only the previously lit ellipse is reset, so at most one finger shows the highlight
-        /// brush.
+        /// brush; a Shift marker just painted on it stays.
         /// </summary>
         private void HighLight(Ellipse ell)
         {
-            lastEll.Fill = originalColor;
+            if (lastEll.Fill != shiftBrush)
+                lastEll.Fill = originalColor;
             ell.Fill = highlightBrush;
             lastEll = ell;
         }

@@ -220,6 +220,12 @@ namespace EvsatorWpfUCs
                      default:
                          return;
                  }         
+                 // The call above reset both Shift keys, so the Shift this symbol needs is marked
+                 // again.
+                 if (rightButtons.Contains(ch))
+                     HiglightLShift();
+                 else if (leftButtons.Contains(ch))
+                     HiglightRShift();
             }
             // Recorded so the next call can restore this key's background.
             this.lastButt = button;
