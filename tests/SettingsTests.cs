@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using CareTaker;
 using T3Models;
 using T3ViewModels;
 using Xunit;
@@ -47,6 +48,12 @@ namespace CalviVel.Tests
             Assert.StartsWith("The mail was not successfully submited", message);
             var row = Assert.Single(Program.Query("select username, email, subject from comments where comment = @p0", "More lessons, please."));
             Assert.Equal(new object[] { Program.MainUser, "ann@localhost", "Sounds" }, row);
+
+            // A comment that can't be stored fails, and the database still answers after it.
+            Program.Query("alter table comments rename to keptComments");
+            Assert.ThrowsAny<Exception>(() => Checker.RegisterComment("ann@localhost", "Sounds", "Louder.", Program.MainUser));
+            Assert.True(StudentViewModel.HasStudents());
+            Program.Query("alter table keptComments rename to comments");
         }
     }
 }

@@ -16,14 +16,22 @@ namespace CareTaker
            
            DataConnection.Connection.Open();
            // Values are bound by parameter name, so adding them in a different order from the
-           // column list still fills the right columns.
-           DataConnection.Command.CommandText= "insert into comments (username, email, subject, comment) values (@username ,@email, @subject, @comment)";
-           DataConnection.Command.Parameters.AddWithValue("@email",email);
-           DataConnection.Command.Parameters.AddWithValue("@subject",subject);
-           DataConnection.Command.Parameters.AddWithValue("@comment",comment);
-           DataConnection.Command.Parameters.AddWithValue("@username",username);
-           DataConnection.Command.ExecuteNonQuery();
-           DataConnection.Connection.Close();
+           // column list still fills the right columns. The shared command's earlier parameters
+           // are cleared first, and a failed insert still closes the connection.
+           try
+           {
+               DataConnection.Command.CommandText= "insert into comments (username, email, subject, comment) values (@username ,@email, @subject, @comment)";
+               DataConnection.Command.Parameters.Clear();
+               DataConnection.Command.Parameters.AddWithValue("@email",email);
+               DataConnection.Command.Parameters.AddWithValue("@subject",subject);
+               DataConnection.Command.Parameters.AddWithValue("@comment",comment);
+               DataConnection.Command.Parameters.AddWithValue("@username",username);
+               DataConnection.Command.ExecuteNonQuery();
+           }
+           finally
+           {
+               DataConnection.Connection.Close();
+           }
 
        }
 
