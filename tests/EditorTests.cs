@@ -36,9 +36,11 @@ namespace CalviVel.Tests
             editor.SelectEditCommand.Execute(null);
             Assert.Equal("fjfj dkdk", editor.LessonText);
             editor.LessonText = "fjdk fjdk";
+            editor.Selected = "Home row";
             Assert.True(editor.SaveEditCommand.CanExecute(null));
             editor.SaveEditCommand.Execute(null);
             Assert.Equal("fjdk fjdk", LessonNavigator.GetNavigator().QueryStudentLesson("Drill").LessonText);
+            Assert.Equal("asdf jkl; asdf jkl; a sad lad asks dad", LessonNavigator.GetNavigator().QueryStudentLesson("Home row").LessonText);
 
             var eraser = new LessonEraser();
             Assert.False(eraser.DeleteLessonCommand.CanExecute(null));

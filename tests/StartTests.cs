@@ -47,6 +47,15 @@ namespace CalviVel.Tests
 
         static void SignUp()
         {
+            // Before the data folder exists the account can't be stored: the failure is told, and
+            // nobody becomes the current student.
+            var failed = new StudentViewModel { Name = "Bob Jones", UserName = "bob", Gender = "0", DOB = "1/2/2003" };
+            var told = new ManualResetEventSlim();
+            failed.OnRegistrationFailed += message => told.Set();
+            failed.RegisterStudentCommand.Execute(null);
+            Assert.True(told.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Null(Student.CurrentStudent);
+
             Checker.ReWriteMissingResources();
             Assert.False(StudentViewModel.HasStudents());
 

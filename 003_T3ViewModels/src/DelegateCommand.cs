@@ -51,9 +51,9 @@ namespace T3ViewModels
 
         public void Execute(object parameter)
         {
-            // A null parameter calls only the parameterless action; a non-null parameter calls
-            // only the typed action, which is null when the parameterless constructor was used.
-            if (parameter == null)
+            // A null parameter, or a command built with the parameterless action, calls only the
+            // parameterless action; a non-null parameter calls the typed action.
+            if (parameter == null || execute == null)
             {
                 if (executeParamLess != null)
                     executeParamLess();

@@ -34,9 +34,9 @@ namespace T3ViewModels
 
         private void SaveEditCommandExecute()
         {
-            // Saves under Selected rather than LessonName, so a changed name field does not rename
-            // the lesson.
-            Lesson.EditLesson(Selected, LessonText);
+            // Saves under LessonName, the lesson that was loaded, even when another lesson has been
+            // selected since.
+            Lesson.EditLesson(LessonName, LessonText);
         }
     }
 }

@@ -286,9 +286,9 @@ namespace T3ViewModels
         private void SelectCommandExecute()
         {
             lesson = navigator.QueryStudentLesson(selected);
-            // Clears the backing field only and raises no notification, so the view keeps showing
-            // the old selection.
-            selected = null;
+            // Cleared through the property, so the view clears its selection and the same lesson can
+            // be chosen again.
+            Selected = null;
             this.ChangeLesson();    
         }
 

@@ -21,6 +21,7 @@ namespace T3ViewModels
             set 
             {
                 isAccountLocked = value;
+                OnPropertyChanged("IsAccountLocked");
             }
         }
         
@@ -34,9 +35,9 @@ namespace T3ViewModels
                 // any login is confirmed.
                 Student.CurrentStudent = value;
                 OnPropertyChanged("Selected");
-                // Set after the notification and through the field, so no change is raised for
-                // IsAccountLocked.
-                isAccountLocked = selected != null && selected.IsLocked;
+                // Set after the notification and through the property, so the lock state shown
+                // follows the selection.
+                IsAccountLocked = selected != null && selected.IsLocked;
             }
         }
 
@@ -46,9 +47,7 @@ namespace T3ViewModels
             set 
             { 
                 selectedUsername = value;
-                // The notified name "SelectedUsername" differs in case from the property
-                // SelectedUserName, so WPF bindings do not refresh.
-                OnPropertyChanged("SelectedUsername");
+                OnPropertyChanged("SelectedUserName");
             }
         }
 
@@ -64,8 +63,7 @@ namespace T3ViewModels
             set 
             { 
                 password = value;
-                // Notifies "Password", which is not the property name EnteredPassword.
-                OnPropertyChanged("Password");
+                OnPropertyChanged("EnteredPassword");
             }
         }
 

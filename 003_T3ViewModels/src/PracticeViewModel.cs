@@ -227,8 +227,8 @@ namespace T3ViewModels
             NextLessonCommand = new DelegateCommand<object>(NavigateNextPractice, x => true);
             PreviousLessonCommand = new DelegateCommand<object>(NavigatePreviousPractice, PrevCanExe);
 
-            // Can run only while a lesson name is selected. SelectCommandExecute clears the field
-            // directly, without raising Selected's change notification.
+            // Can run only while a lesson name is selected. SelectCommandExecute clears Selected,
+            // so the view clears its selection too.
             SelectLessonCommand = new DelegateCommand<object>(SelectCommandExecute, x=>(selected != null)); 
 
             PauseLessonCommand = new DelegateCommand<object>(PauseResumeLessonCommand, x => true);
@@ -329,7 +329,7 @@ namespace T3ViewModels
         private void SelectCommandExecute()
         {
             lesson = pNavigator.QueryStudentPractice(selected);
-            selected = null;
+            Selected = null;
             this.ChangeLesson();
         }
 

@@ -23,6 +23,7 @@ namespace T3ViewModels
         string password;
 
         public event Action OnSuccessfullyRegistered;
+        public event Action<string> OnRegistrationFailed;
         public event Action OnUserDeleted;
 
         public Student Student
@@ -147,15 +148,24 @@ namespace T3ViewModels
         }
 
         /// <summary>
-        /// Runs on a worker thread, so OnSuccessfullyRegistered is raised off the UI thread and the
-        /// registered student is set as current before the account is created.
+        /// Runs on a worker thread, so OnSuccessfullyRegistered and OnRegistrationFailed are raised
+        /// off the UI thread. The student is set as current once the account is created.
         /// </summary>
         private void RegisterCommandExecute()
         {
             Task.Factory.StartNew(() => 
             {
+                try
+                {
+                    StudentAccount.Create(std);
+                }
+                catch (Exception e)
+                {
+                    if (OnRegistrationFailed != null)
+                        OnRegistrationFailed(e.Message);
+                    return;
+                }
                 Student.CurrentStudent = std;
-                StudentAccount.Create(std);
 
                 if (OnSuccessfullyRegistered != null)
                 {

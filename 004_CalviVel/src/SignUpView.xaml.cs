@@ -20,6 +20,7 @@ namespace CalviVel
             Student.CurrentStudent = null;
             student = new StudentViewModel();
             student.OnSuccessfullyRegistered += Student_OnSuccessfullyRegistered;
+            student.OnRegistrationFailed += message => Dispatcher.Invoke(() => Notifier.Show("Sign up failed!\n" + message));
             this.DataContext = student;
         }
 
