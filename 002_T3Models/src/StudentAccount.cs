@@ -146,14 +146,20 @@ namespace T3Models
 
 
         /// <summary>
+        /// The password hash's rounds and length in bytes; hashing and checking must agree on them.
+        /// </summary>
+        private const int HashIterations = 10000, HashLength = 32;
+
+
+        /// <summary>
         /// Hashes a password with a new random salt. The salt and the hash are stored together as
         /// "salt:hash" in base 64, so the password itself is never stored.
         /// </summary>
         private static string HashPassword(string password)
         {
-            using (var hash = new Rfc2898DeriveBytes(password, 16, 10000))
+            using (var hash = new Rfc2898DeriveBytes(password, 16, HashIterations))
             {
-                return Convert.ToBase64String(hash.Salt) + ":" + Convert.ToBase64String(hash.GetBytes(32));
+                return Convert.ToBase64String(hash.Salt) + ":" + Convert.ToBase64String(hash.GetBytes(HashLength));
             }
         }
 
@@ -167,9 +173,9 @@ namespace T3Models
             string[] parts = student.Password.Split(':');
             if (parts.Length != 2)
                 return student.Password == password;
-            using (var hash = new Rfc2898DeriveBytes(password, Convert.FromBase64String(parts[0]), 10000))
+            using (var hash = new Rfc2898DeriveBytes(password, Convert.FromBase64String(parts[0]), HashIterations))
             {
-                return Convert.ToBase64String(hash.GetBytes(32)) == parts[1];
+                return Convert.ToBase64String(hash.GetBytes(HashLength)) == parts[1];
             }
         }
 
