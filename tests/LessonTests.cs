@@ -101,6 +101,17 @@ namespace CalviVel.Tests
                 Assert.Equal(letter.ToString().ToUpper(), lesson.Name);
                 Assert.Contains(letter.ToString(), lesson.LessonText.ToLower());
             }
+
+            Program.InNewStart(TestEnvironment.NewHome(), TutorLessonStaysBeforeAnyNavigation);
+        }
+
+        static void TutorLessonStaysBeforeAnyNavigation()
+        {
+            Program.SignIn();
+            new LessonOptions { IsTutorDefined = true };
+            var vm = new LessonViewModel();
+            for (int i = 0; i < 5; i++)
+                Assert.Equal(vm.LessonName, LessonNavigator.GetNavigator().GetCurrentLesson().Name);
         }
 
         [Fact]
