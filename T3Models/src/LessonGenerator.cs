@@ -80,7 +80,7 @@ namespace T3Models
                         }
                         // Words where the letter is over 40% of the characters are always taken,
                         // e.g. 2 of 4 letters.
-                        if ((double)x / (double)line.Length > 0.4)
+                        if ((double)x / line.Length > 0.4)
                         {
                             words.Add(line.Trim());
                         }

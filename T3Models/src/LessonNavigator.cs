@@ -111,16 +111,16 @@ namespace T3Models
             DataConnection.Command.Parameters.AddWithValue("@level", Student.CurrentStudent.Stage);
             DataConnection.Connection.Open();
 
-            SQLiteDataReader redr = DataConnection.Command.ExecuteReader();
+            SQLiteDataReader reader = DataConnection.Command.ExecuteReader();
             List<Lesson> lessons = new List<Lesson>();
 
-            while (redr.Read())
+            while (reader.Read())
             {
                 Lesson l = new Lesson()
                 {
-                    LessonText = redr["lesson"].ToString(),
-                    Name = redr["name"].ToString(),
-                    NotesPath = redr["notesPath"].ToString()
+                    LessonText = reader["lesson"].ToString(),
+                    Name = reader["name"].ToString(),
+                    NotesPath = reader["notesPath"].ToString()
                 };
                 // An empty notes path from the database is stored as null, so callers test for
                 // null rather than an empty string.
@@ -129,7 +129,7 @@ namespace T3Models
                 lessons.Add(l);
             }
 
-            DataConnection.CloseConnection(redr);
+            DataConnection.CloseConnection(reader);
 
             //Randomly pick from the populated lessons.
             int rand = (new Random()).Next(0, lessons.Count);
@@ -199,17 +199,17 @@ namespace T3Models
             DataConnection.Connection.Open();
 
             //execute the query
-            SQLiteDataReader redr = DataConnection.Command.ExecuteReader();
+            SQLiteDataReader reader = DataConnection.Command.ExecuteReader();
             // When no row matches, an empty Lesson with null text is returned rather than null.
             Lesson selectedLesson = new Lesson();
             //copy the result to the Lesson
-            if (redr.HasRows)
+            if (reader.HasRows)
             {
-                redr.Read();
-                selectedLesson.LessonText = redr["lesson"].ToString();
-                selectedLesson.Name = redr["name"].ToString();
+                reader.Read();
+                selectedLesson.LessonText = reader["lesson"].ToString();
+                selectedLesson.Name = reader["name"].ToString();
             }
-            DataConnection.CloseConnection(redr);
+            DataConnection.CloseConnection(reader);
 
             return selectedLesson;
         }
@@ -281,7 +281,6 @@ namespace T3Models
                 Student.CurrentStudent.Stage--;
 
                 currentLessonNumber--;
-                Student.CurrentStudent.Stage = Student.CurrentStudent.Stage;
                 Student.CurrentStudent.UpdateStage();
             }
             else

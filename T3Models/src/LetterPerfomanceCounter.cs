@@ -30,7 +30,7 @@ namespace T3Models
         /// Holds the loaded data; each public constructor reloads it and takes its LetterList, so
         /// counters for different students share whichever list was loaded last.
         /// </summary>
-        private static LetterPerfomanceCounter lp = new LetterPerfomanceCounter();
+        private static LetterPerfomanceCounter loaded = new LetterPerfomanceCounter();
         /// <summary>
         /// Static, so the statistics files never hold a Random.
         /// </summary>
@@ -44,7 +44,7 @@ namespace T3Models
             this.username = username;
             LoadLetterPerfomance();
             // The list is shared with the static instance, so changes here show up there too.
-            LetterList = lp.LetterList;
+            LetterList = loaded.LetterList;
         }
         private LetterPerfomanceCounter()
         {
@@ -77,7 +77,7 @@ namespace T3Models
                 {
                     using (FileStream stream = File.OpenRead(path))
                     {
-                        lp = (LetterPerfomanceCounter)formatter.ReadObject(stream);
+                        loaded = (LetterPerfomanceCounter)formatter.ReadObject(stream);
                     }
                     return;
                 }
@@ -85,11 +85,11 @@ namespace T3Models
                 {
                     // A file that cannot be read is replaced by fresh, all-zero counts, and the
                     // next save overwrites it.
-                    lp = new LetterPerfomanceCounter();
+                    loaded = new LetterPerfomanceCounter();
                     return;
                 }
             }
-            lp = new LetterPerfomanceCounter();
+            loaded = new LetterPerfomanceCounter();
         }
         /// <summary>
         /// This saves the LetterPerfomance of this student
@@ -129,10 +129,9 @@ namespace T3Models
             var newList = LetterList.Where(x => x.TotalEntries != 0).ToList();
             if (newList.Count > 0)
             {
-                // The highest average time is taken, so this is the slowest letter despite the
-                // variable name.
-                var min = newList.Select(x => (x.AverageTime)).Max();
-                return newList.Where(l => l.AverageTime == min).FirstOrDefault();
+                // The highest average time is taken, so this is the slowest letter.
+                var slowest = newList.Select(x => x.AverageTime).Max();
+                return newList.Where(l => l.AverageTime == slowest).FirstOrDefault();
             }
             return LetterList[random.Next(0, LetterList.Count)];
         }

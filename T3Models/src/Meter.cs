@@ -9,7 +9,7 @@ namespace T3Models
     class Meter
     {
         private Stopwatch watch;
-        private Timer tm;
+        private Timer timer;
         private long lastCharTime;
         private double totalTime;
 
@@ -55,18 +55,18 @@ namespace T3Models
 
         public Meter()
         {
-            tm = new Timer();
+            timer = new Timer();
             watch = new Stopwatch();
             State = MeterState.NotStarted;
             lastCharTime = 0;
             totalTime = 0;
             this.Accuracy = 100;
             this.Speed = 0;
-            tm.Interval = 1 * 1000;
-            tm.Elapsed += Tm_Elapsed;
+            timer.Interval = 1 * 1000;
+            timer.Elapsed += Timer_Elapsed;
         }
 
-        private void Tm_Elapsed(object sender, ElapsedEventArgs e)
+        private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
 
             totalTime = watch.ElapsedMilliseconds;
@@ -112,7 +112,7 @@ namespace T3Models
             var grossWpm = CalculateGrossWpm(numberOfEntries, timeInMillSecs);
             // Each uncorrected error takes one word per minute; for example gross 20 with 3 errors
             // in 0.5 minutes gives 20 - 6 = 14.
-            return numberOfUncorrectedEntries > 0 ? grossWpm - (numberOfUncorrectedEntries / (float)time) : grossWpm;
+            return numberOfUncorrectedEntries > 0 ? grossWpm - (numberOfUncorrectedEntries / time) : grossWpm;
         }
         /// <summary>
         /// computes the accuracy of the student
@@ -124,7 +124,7 @@ namespace T3Models
         {
             // With no entries, accuracy is 100 rather than a division by zero.
             if (numberOfEntries != 0)
-                return (float)((numberOfEntries - numberOfIncorrectEntries) / (float)numberOfEntries) * 100;
+                return (numberOfEntries - numberOfIncorrectEntries) / (float)numberOfEntries * 100;
             return 100;
         }
         //computes average stats for each lesson.
@@ -160,14 +160,14 @@ namespace T3Models
         {
             State = MeterState.Running;
             watch.Start();
-            tm.Start();
+            timer.Start();
             OnStarted?.Invoke();
         }
 
 
         public void Stop()
         {
-            tm.Stop();
+            timer.Stop();
             State = MeterState.Stopped;
             Accuracy = TrueAccuracy = 100;
             Speed = CPMSpeed = 0;
@@ -184,7 +184,7 @@ namespace T3Models
         public void Pause()
         {
             watch.Stop();
-            tm.Stop();
+            timer.Stop();
             State = MeterState.Paused;
             OnPaused?.Invoke();
         }
@@ -194,7 +194,7 @@ namespace T3Models
             // Only a paused meter restarts, but OnResumed is raised in every case.
             if (State == MeterState.Paused)
             {
-                tm.Start();
+                timer.Start();
                 watch.Start();
                 State = MeterState.Running;
             }

@@ -121,16 +121,16 @@ namespace T3Models
             DataConnection.Connection.Open();
             string table = SqlIdentifier.Quote(Student.CurrentStudent.Username + "practice");
             DataConnection.Command.CommandText = $"select name from {table} ";
-            var redr = DataConnection.Command.ExecuteReader();
+            var reader = DataConnection.Command.ExecuteReader();
             var names = new List<string>();
-            if (redr.HasRows)
+            if (reader.HasRows)
             {
-                while (redr.Read())
+                while (reader.Read())
                 {
-                    names.Add(redr["name"].ToString());
+                    names.Add(reader["name"].ToString());
                 }
             }
-            DataConnection.CloseConnection(redr);
+            DataConnection.CloseConnection(reader);
             return names;
         }
 
@@ -249,31 +249,31 @@ namespace T3Models
             // The category is put straight into the SQL as a table name; it must be one of the
             // fixed names used in NavigateNextLesson.
             DataConnection.Command.CommandText = $"select id from {textCategory};";
-            SQLiteDataReader redr = DataConnection.Command.ExecuteReader();
+            SQLiteDataReader reader = DataConnection.Command.ExecuteReader();
             int counter = 0;
-            while (redr.Read())
+            while (reader.Read())
             {
                 counter++;
             }
-            redr.Close();
+            reader.Close();
             // A random id from 1 to the row count, which assumes the ids run from 1 with no gaps;
             // a missing id yields an empty string.
-            int random = this.random.Next(1, counter + 1);
+            int id = random.Next(1, counter + 1);
 
             // The column name is the table name up to its last 's'; for example jokes gives joke
             // and quotes gives quote.
             string word = textCategory.Substring(0, textCategory.LastIndexOf('s'));
             DataConnection.Command.CommandText = $"select {word} from {textCategory} where id = @id";
             DataConnection.Command.Parameters.Clear();
-            DataConnection.Command.Parameters.AddWithValue("@id", random);
-            SQLiteDataReader _redr = DataConnection.Command.ExecuteReader();
+            DataConnection.Command.Parameters.AddWithValue("@id", id);
+            SQLiteDataReader textReader = DataConnection.Command.ExecuteReader();
             string output = "";
-            if (_redr.HasRows)
+            if (textReader.HasRows)
             {
-                _redr.Read();
-                output = _redr[word].ToString();
+                textReader.Read();
+                output = textReader[word].ToString();
             }
-            DataConnection.CloseConnection(_redr);
+            DataConnection.CloseConnection(textReader);
             return output;
         }
 
@@ -284,17 +284,17 @@ namespace T3Models
             DataConnection.Command.CommandText = $"select text from {table} where name = @name";
             DataConnection.Command.Parameters.Clear();
             DataConnection.Command.Parameters.AddWithValue("@name", selected);
-            SQLiteDataReader redr = DataConnection.Command.ExecuteReader();
+            SQLiteDataReader reader = DataConnection.Command.ExecuteReader();
             string output = "";
-            if (redr.HasRows)
+            if (reader.HasRows)
             {
-                redr.Read();
-                output = redr["text"].ToString();
+                reader.Read();
+                output = reader["text"].ToString();
             }
             // The text is trimmed and one trailing space added, the same as machine texts; a
             // missing row leaves a single space.
             currentLesson.LessonText = output.Trim() + " ";
-            DataConnection.CloseConnection(redr);
+            DataConnection.CloseConnection(reader);
             return currentLesson;
         }
     }

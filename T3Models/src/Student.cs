@@ -99,15 +99,15 @@ namespace T3Models
                 {
                     studs.Add(new Student()
                     {
-                        Id = (Convert.ToInt32(read["id"])),
-                        Name = (read["name"].ToString()),
-                        Username = (read["username"].ToString()),
-                        Password = (read["password"].ToString()),
-                        Stage = (Convert.ToInt32(read["stage"])),
-                        Gender = (read["gender"].ToString()),
-                        DOB = (read["dob"].ToString()),
-                        CreationDate = (read["creationdate"].ToString()),
-                        IsLocked = read["isLocked"].ToString() == "1" ? true : false
+                        Id = Convert.ToInt32(read["id"]),
+                        Name = read["name"].ToString(),
+                        Username = read["username"].ToString(),
+                        Password = read["password"].ToString(),
+                        Stage = Convert.ToInt32(read["stage"]),
+                        Gender = read["gender"].ToString(),
+                        DOB = read["dob"].ToString(),
+                        CreationDate = read["creationdate"].ToString(),
+                        IsLocked = read["isLocked"].ToString() == "1"
                     });
                 }
             }
@@ -139,15 +139,15 @@ namespace T3Models
                 read.Read();
                 currentStudent = new Student()
                 {
-                    Id = (Convert.ToInt32(read["id"])),
-                    Name = (read["name"].ToString()),
-                    Username = (read["username"].ToString()),
-                    Password = (read["password"].ToString()),
-                    Stage = (Convert.ToInt32(read["stage"])),
-                    Gender = (read["gender"].ToString()),
-                    DOB = (read["dob"].ToString()),
-                    CreationDate = (read["creationdate"].ToString()),
-                    IsLocked = read["isLocked"].ToString() == "1" ? true : false
+                    Id = Convert.ToInt32(read["id"]),
+                    Name = read["name"].ToString(),
+                    Username = read["username"].ToString(),
+                    Password = read["password"].ToString(),
+                    Stage = Convert.ToInt32(read["stage"]),
+                    Gender = read["gender"].ToString(),
+                    DOB = read["dob"].ToString(),
+                    CreationDate = read["creationdate"].ToString(),
+                    IsLocked = read["isLocked"].ToString() == "1"
                 };
             }
 

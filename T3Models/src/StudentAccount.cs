@@ -80,12 +80,12 @@ namespace T3Models
             string[] files = Directory.GetFiles(DataConnection.DataFolder);
             // Per-student files are named username plus one of these suffixes plus ".dat".
             // Settings and stdPC match the names written by Options and StudentPerfomanceCounter.
-            string[] s = new string[] { "Navigator", "PNav", "Settings", "stdPC", "stdLP"};
+            string[] suffixes = new string[] { "Navigator", "PNav", "Settings", "stdPC", "stdLP"};
             string userName = student.Username;
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < suffixes.Length; i++)
             {
                 string path = Path.Combine(DataConnection.DataFolder,
-                   userName + s[i] + ".dat");
+                   userName + suffixes[i] + ".dat");
                 // Files that were never written are skipped, so an account that has no saved data
                 // still deletes cleanly.
                 if (File.Exists(path))
