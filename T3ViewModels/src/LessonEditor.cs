@@ -17,10 +17,10 @@ namespace T3ViewModels
             : base()
         {
             SelectEditCommand = new DelegateCommand<object>(SelectEditCommandExecute, (o) => !String.IsNullOrEmpty(Selected));
-            SaveEditCommand = new DelegateCommand<object>(SaveEditCommandExecute, SaveLessonCommandCanExecute);
+            SaveEditCommand = new DelegateCommand<object>(SaveEditCommandExecute, SaveEditCommandCanExecute);
         }
                         
-        private bool SaveLessonCommandCanExecute(Object obj)
+        private bool SaveEditCommandCanExecute(Object obj)
         {
             return !String.IsNullOrEmpty(LessonText) && !String.IsNullOrEmpty(LessonName);
         }

@@ -98,9 +98,7 @@ namespace T3ViewModels
             set 
             { 
                 isRunning = value;
-                // Uses the non-short-circuit &, which makes no difference here because both
-                // operands are plain bools.
-                if (!isStopped & value)
+                if (!isStopped && value)
                     IsStopped = true;
                 this.OnPropertyChanged("IsRunning");
             }
@@ -213,7 +211,7 @@ namespace T3ViewModels
             this.lessonsNames = LessonViewModel.navigator.StudentLessonNames;
             NavigateCurrentLesson();
             // Subscribed last, after NavigateCurrentLesson has already loaded the first lesson.
-            runner.OnFinished += new Action(Marker_OnFinished);
+            runner.OnFinished += new Action(Runner_OnFinished);
         }
 
         /// <summary>
@@ -241,7 +239,7 @@ namespace T3ViewModels
                 LessonsNamesChanged();
         }
 
-        void Marker_OnFinished()
+        void Runner_OnFinished()
         {
             if(LessonFinished != null)
                 LessonFinished();
@@ -256,10 +254,7 @@ namespace T3ViewModels
             {
                 return false;
             }
-            if (LessonNavigator.CanGoBack(null))
-                return true;
-            else
-                return false;
+            return LessonNavigator.CanGoBack(null);
         }
 
         private void PauseResumeLessonCommand()

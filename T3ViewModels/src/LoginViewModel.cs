@@ -75,7 +75,7 @@ namespace T3ViewModels
         public LoginViewModel()
         {
             Users = Student.GetStudents();
-            LoginCommand = new DelegateCommand<Object>(this.LoginExecute, this.loginCanExecute);
+            LoginCommand = new DelegateCommand<Object>(this.LoginExecute, this.LoginCanExecute);
         }
 
         public DelegateCommand<Object> LoginCommand { get; private set; }
@@ -85,12 +85,9 @@ namespace T3ViewModels
         {
         }
         
-        private bool loginCanExecute(object o)
+        private bool LoginCanExecute(object o)
         {
-            if (this.selected != null)
-                return true;
-            else
-                return false;
+            return this.selected != null;
         }                
     }
 }

@@ -192,7 +192,7 @@ namespace T3ViewModels
 
             // Static event with an instance handler, so the navigator's event keeps this view
             // model referenced.
-            PracticeNavigator.OnLessonNamesChanged += LessonNavigator_OnLessonNamesChanged; 
+            PracticeNavigator.OnLessonNamesChanged += PracticeNavigator_OnLessonNamesChanged; 
 
             timer.Interval = 1000.0;
             timer.Elapsed += Timer_Elapsed;
@@ -229,7 +229,7 @@ namespace T3ViewModels
 
             // Can run only while a lesson name is selected. SelectCommandExecute clears Selected,
             // so the view clears its selection too.
-            SelectLessonCommand = new DelegateCommand<object>(SelectCommandExecute, x=>(selected != null)); 
+            SelectLessonCommand = new DelegateCommand<object>(SelectCommandExecute, x => selected != null); 
 
             PauseLessonCommand = new DelegateCommand<object>(PauseResumeLessonCommand, x => true);
             // Reads the runner's pause state once, before any lesson is loaded. After that, the
@@ -242,7 +242,7 @@ namespace T3ViewModels
             // Loads the navigator's current lesson before the finish handler is attached, so the
             // FinishLesson call inside ChangeLesson here cannot raise LessonFinished.
             this.NavigateCurrentLesson();
-            runner.OnFinished += Marker_OnFinished;
+            runner.OnFinished += Runner_OnFinished;
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace T3ViewModels
         private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             timerCount++;
-            if (timerCount > (4))
+            if (timerCount > 4)
             {
                 timerCount = 0;
                 PauseLessonCommand.Execute(null);
@@ -264,7 +264,7 @@ namespace T3ViewModels
         /// <summary>
         /// Lesson progress is saved before listeners react to the new list of names.
         /// </summary>
-        void LessonNavigator_OnLessonNamesChanged()
+        void PracticeNavigator_OnLessonNamesChanged()
         {
             SaveLessonProgress();
             if (LessonsNamesChanged != null)
@@ -277,7 +277,7 @@ namespace T3ViewModels
         /// IsRunning is cleared after the listeners run, so the next keystroke starts a fresh run
         /// and restarts the idle timer.
         /// </summary>
-        void Marker_OnFinished()
+        void Runner_OnFinished()
         {
             if (LessonFinished != null)
             {

@@ -181,11 +181,7 @@ namespace T3ViewModels
 
         public static bool HasStudents()
         {
-            if (Student.GetStudentCount() > 0)
-            {
-                return true;
-            }
-            return false;
+            return Student.GetStudentCount() > 0;
         }
 
         public void LockAccount(string password)
