@@ -15,7 +15,7 @@ namespace EvsatorWpfUCs
     class Cursor:Grid
     {
         Timer timer;
-        Line ln;
+        Line line;
         double fontSize;
         public int BlinkRate { get; set; }
 
@@ -32,8 +32,8 @@ namespace EvsatorWpfUCs
             timer = new Timer() { Interval = BlinkRate };
             timer.Tick += Timer_Tick;
             // The line sits in the middle of the 4-unit width and spans the full font height.
-            ln = new Line() { X1 = 2, X2 = 2,Y1=0, Y2 = fontSize, Stroke = Brushes.Black, StrokeThickness = 1 };
-            Children.Add(ln);
+            line = new Line() { X1 = 2, X2 = 2,Y1=0, Y2 = fontSize, Stroke = Brushes.Black, StrokeThickness = 1 };
+            Children.Add(line);
 
         }
         public void Add(UIElement element)
@@ -49,11 +49,11 @@ namespace EvsatorWpfUCs
             if(on)
             {
                 on = false;
-                ln.Visibility = Visibility.Hidden;
+                line.Visibility = Visibility.Hidden;
                 return;
             }
             on = true;
-            ln.Visibility = Visibility.Visible;
+            line.Visibility = Visibility.Visible;
             return;
         }
         public void StartBlinking()

@@ -51,14 +51,7 @@ namespace EvsatorWpfUCs
         private static void InputTextPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             Display display = d as Display;
-            if (display.inputList.Count >= display.outputList.Count)
-            {
-                display.IsAtEnd = true;
-            }
-            else
-            {
-                display.IsAtEnd = false;
-            }
+            display.IsAtEnd = display.inputList.Count >= display.outputList.Count;
         }
 
         public static DependencyProperty IsAtEndProperty = DependencyProperty.Register("IsAtEnd", typeof(bool), typeof(Display), new FrameworkPropertyMetadata(false));
@@ -96,7 +89,7 @@ namespace EvsatorWpfUCs
             double fontWidth = display.FontSize * 0.55;
             display.rec.Height= display.cursorContainer.Height = display.FontSize;
             // Both rows start with their first character at the horizontal centre of the control.
-            display.stkInputTransform.X = display.stkOputTransform.X = display.ActualWidth/2;
+            display.stkInputTransform.X = display.stkOutputTransform.X = display.ActualWidth/2;
 
             foreach (char c in newText)
             {
@@ -133,7 +126,7 @@ namespace EvsatorWpfUCs
             cursorContainer.Children.Add(cHost);
             cursorContainer.Width = 2;
 
-            caret.KeyPress += Caret_KeyPress; ;
+            caret.KeyPress += Caret_KeyPress;
             Loaded += Display_Loaded;
             blinkTimer.Interval = TimeSpan.FromMilliseconds(600);
             blinkTimer.Tick += BlinkTimer_Tick;
@@ -172,7 +165,7 @@ namespace EvsatorWpfUCs
             {
                  s = width * inputList.Count;
             }
-            stkInputTransform.X = stkOputTransform.X = ActualWidth / 2 - s;
+            stkInputTransform.X = stkOutputTransform.X = ActualWidth / 2 - s;
         }
 
         private void Caret_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
@@ -214,7 +207,7 @@ namespace EvsatorWpfUCs
         }
         private void Display_Loaded(object sender, RoutedEventArgs e)
         {
-            stkInputTransform.X = stkOputTransform.X = ActualWidth / 2;
+            stkInputTransform.X = stkOutputTransform.X = ActualWidth / 2;
             // The text box is only put into the host once the control has loaded, and is focused
             // once it is hosted.
             cHost.Child = caret;
@@ -241,18 +234,15 @@ namespace EvsatorWpfUCs
             TextBlock tb = new TextBlock() { Text = c.ToString(), FontSize = FontSize, Foreground = brush, Width = width };
             stkInput.Children.Insert(stkInput.Children.Count - 1, tb);
             inputList.Add(tb);
-            stkInputTransform.X = stkOputTransform.X = stkOputTransform.X - width;
+            stkInputTransform.X = stkOutputTransform.X = stkOutputTransform.X - width;
         }
         private void BackSpace()
         {
             if (inputList.Count > 0)
             {
                 stkInput.Children.Remove(inputList[inputList.Count - 1]);
-                // Clearing the slot first makes the following Remove delete the first null entry,
-                // which is this last slot.
-                inputList[inputList.Count - 1] = null;
-                inputList.Remove(inputList[inputList.Count - 1]);
-                stkInputTransform.X = stkOputTransform.X = stkOputTransform.X + width;
+                inputList.RemoveAt(inputList.Count - 1);
+                stkInputTransform.X = stkOutputTransform.X = stkOutputTransform.X + width;
             }
         }
         public void RemoveLesson()
@@ -262,7 +252,7 @@ namespace EvsatorWpfUCs
             stkOutput.Children.Clear();
             // Resets the shift to 0; OutputTextPropertyChanged then moves the rows back to the
             // centre.
-            stkInputTransform.X = stkOputTransform.X = 0;
+            stkInputTransform.X = stkOutputTransform.X = 0;
             inputList.Clear();
             outputList.Clear();
         }

@@ -43,12 +43,12 @@ namespace EvsatorWpfUCs
                 }
             }
         }
-        Canvas can;
+        Canvas canvas;
         public GraphLine(TypingGraph parent)
         {
             Reset();
             this.parent = parent;
-            can = parent.Container;
+            canvas = parent.Container;
             // Set on the field, so lines drawn earlier are not changed.
             thickness = 1.5;
             ruleAnimation = new DoubleAnimation { Duration = TimeSpan.FromSeconds(1) };
@@ -58,7 +58,7 @@ namespace EvsatorWpfUCs
         {
             // At 32 plus ten steps x reaches 132; on a 130-wide canvas the step from 122 clears
             // the graph first.
-            if (X2 + 10 >= can.ActualWidth)
+            if (X2 + 10 >= canvas.ActualWidth)
             {
                 Reset();
             }
@@ -68,7 +68,7 @@ namespace EvsatorWpfUCs
             Line l = new Line { Stroke = color, StrokeThickness = thickness, X1 = X, X2 = X, Y1 = Y2, Y2 = value };
             ruleAnimation.From = X;
             ruleAnimation.To = X2;
-            can.Children.Add(l);
+            canvas.Children.Add(l);
             lines.Add(l);
             // The same animation object is reused; its From and To are set before every start.
             l.BeginAnimation(Line.X2Property, ruleAnimation);
@@ -81,7 +81,7 @@ namespace EvsatorWpfUCs
             Y = Y2 = 0;
             foreach (Line l in lines)
             {
-                can.Children.Remove(l);
+                canvas.Children.Remove(l);
             }
             lines.Clear();
 

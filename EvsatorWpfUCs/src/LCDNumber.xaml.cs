@@ -66,7 +66,7 @@ namespace EvsatorWpfUCs
             // from y 0 at the top to y FontSize at the bottom. With FontSize 20 a digit is 12 wide
             // and 20 tall, the inset is 2.4, and the stroke is 2.8.
             var char_width = lcd_number.FontSize * 0.6;
-            var current_x_offset = (double)0;
+            var current_x_offset = 0.0;
 
             // Lines are laid out from the text of the number, so every character of
             // input_val.ToString() takes one slot of width. The text is written in the invariant
@@ -97,9 +97,9 @@ namespace EvsatorWpfUCs
                     StrokeStartLineCap = PenLineCap.Triangle
                 };
 
-                // In this zero branch the line named mid_bar sits at y FontSize, the bottom edge
-                // of the digit. No line is drawn at the half-height mark.
-                System.Windows.Shapes.Line mid_bar = new Line
+                // The bottom bar sits at y FontSize, the bottom edge of the digit. No line is drawn
+                // at the half-height mark.
+                System.Windows.Shapes.Line bottom_bar = new Line
                 {
                     X1 = current_x_offset + lcd_number.FontSize * 0.12,
                     X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -167,7 +167,7 @@ namespace EvsatorWpfUCs
                 // only fixes the order of the children in the grid.
                 foreach (var line in new System.Windows.Shapes.Line[] {
                     top_bar,
-                    mid_bar,
+                    bottom_bar,
                     top_left_bar,
                     top_right_bar,
                     bottom_left_bar,
@@ -416,7 +416,7 @@ namespace EvsatorWpfUCs
                     // lower right vertical runs to FontSize, without the end insets the other
                     // digits use.
                     case '4':
-                        System.Windows.Shapes.Line stop_line = new Line
+                        System.Windows.Shapes.Line four_mid_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -428,7 +428,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sleft_top_bar = new Line
+                        System.Windows.Shapes.Line four_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -440,7 +440,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sright_top_bar = new Line
+                        System.Windows.Shapes.Line four_right_top_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -452,7 +452,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sright_bottom_bar = new Line
+                        System.Windows.Shapes.Line four_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -465,10 +465,10 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            stop_line,
-                            sleft_top_bar,
-                            sright_top_bar,
-                            sright_bottom_bar
+                            four_mid_bar,
+                            four_left_top_bar,
+                            four_right_top_bar,
+                            four_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -479,7 +479,7 @@ namespace EvsatorWpfUCs
                     // The '5' uses the three horizontal bars with the upper left and lower right
                     // verticals.
                     case '5':
-                        System.Windows.Shapes.Line fop_bar = new Line
+                        System.Windows.Shapes.Line five_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -491,7 +491,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line fam_bar = new Line
+                        System.Windows.Shapes.Line five_mid_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -503,7 +503,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line fbot_bar = new Line
+                        System.Windows.Shapes.Line five_bottom_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -515,7 +515,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line fleft_top_bar = new Line
+                        System.Windows.Shapes.Line five_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -527,7 +527,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line fright_bottom_bar = new Line
+                        System.Windows.Shapes.Line five_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -540,11 +540,11 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            fop_bar,
-                            fam_bar,
-                            fbot_bar,
-                            fleft_top_bar,
-                            fright_bottom_bar
+                            five_top_bar,
+                            five_mid_bar,
+                            five_bottom_bar,
+                            five_left_top_bar,
+                            five_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -554,7 +554,7 @@ namespace EvsatorWpfUCs
 
                     // The '6' is the '5' plus the lower left vertical.
                     case '6':
-                        System.Windows.Shapes.Line sixtop_bar = new Line
+                        System.Windows.Shapes.Line six_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -566,7 +566,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sixmid_bar = new Line
+                        System.Windows.Shapes.Line six_mid_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -578,7 +578,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sixbot_bar = new Line
+                        System.Windows.Shapes.Line six_bottom_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -590,7 +590,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sixleft_top_bar = new Line
+                        System.Windows.Shapes.Line six_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -602,7 +602,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sixleft_bottom_bar = new Line
+                        System.Windows.Shapes.Line six_left_bottom_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -614,7 +614,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sixright_bottom_bar = new Line
+                        System.Windows.Shapes.Line six_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -626,12 +626,12 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            sixtop_bar,
-                            sixmid_bar,
-                            sixbot_bar,
-                            sixleft_top_bar,
-                            sixleft_bottom_bar,
-                            sixright_bottom_bar
+                            six_top_bar,
+                            six_mid_bar,
+                            six_bottom_bar,
+                            six_left_top_bar,
+                            six_left_bottom_bar,
+                            six_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -641,7 +641,7 @@ namespace EvsatorWpfUCs
                     // The '7' uses the top bar and the right column. Its lower right bar runs to
                     // FontSize without the bottom inset.
                     case '7':
-                        System.Windows.Shapes.Line sevtop_bar = new Line
+                        System.Windows.Shapes.Line seven_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -653,7 +653,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sevright_top_bar = new Line
+                        System.Windows.Shapes.Line seven_right_top_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -665,7 +665,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line sevright_bottom_bar = new Line
+                        System.Windows.Shapes.Line seven_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -678,9 +678,9 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            sevtop_bar,
-                            sevright_top_bar,
-                            sevright_bottom_bar
+                            seven_top_bar,
+                            seven_right_top_bar,
+                            seven_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -691,7 +691,7 @@ namespace EvsatorWpfUCs
                     // The '8' lights all seven segments and is the full layout the other digits
                     // take subsets of.
                     case '8':
-                        System.Windows.Shapes.Line eietop_bar = new Line
+                        System.Windows.Shapes.Line eight_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -703,7 +703,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eiemid_bar = new Line
+                        System.Windows.Shapes.Line eight_mid_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -715,7 +715,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eiebot_bar = new Line
+                        System.Windows.Shapes.Line eight_bottom_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -727,7 +727,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eieleft_top_bar = new Line
+                        System.Windows.Shapes.Line eight_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -739,7 +739,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eieright_top_bar = new Line
+                        System.Windows.Shapes.Line eight_right_top_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -751,7 +751,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eieleft_bottom_bar = new Line
+                        System.Windows.Shapes.Line eight_left_bottom_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -763,7 +763,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line eieright_bottom_bar = new Line
+                        System.Windows.Shapes.Line eight_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -776,13 +776,13 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            eietop_bar,
-                            eiemid_bar,
-                            eiebot_bar,
-                            eieleft_top_bar,
-                            eieright_top_bar,
-                            eieleft_bottom_bar,
-                            eieright_bottom_bar
+                            eight_top_bar,
+                            eight_mid_bar,
+                            eight_bottom_bar,
+                            eight_left_top_bar,
+                            eight_right_top_bar,
+                            eight_left_bottom_bar,
+                            eight_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -791,7 +791,7 @@ namespace EvsatorWpfUCs
 
                     // The '9' is the '8' without the lower left vertical.
                     case '9':
-                        System.Windows.Shapes.Line ninetop_bar = new Line
+                        System.Windows.Shapes.Line nine_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -803,7 +803,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line ninemid_bar = new Line
+                        System.Windows.Shapes.Line nine_mid_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -815,7 +815,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line ninebot_bar = new Line
+                        System.Windows.Shapes.Line nine_bottom_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -827,7 +827,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line nineleft_top_bar = new Line
+                        System.Windows.Shapes.Line nine_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -839,7 +839,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line nineright_top_bar = new Line
+                        System.Windows.Shapes.Line nine_right_top_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -851,7 +851,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line nineright_bottom_bar = new Line
+                        System.Windows.Shapes.Line nine_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -864,12 +864,12 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            ninetop_bar,
-                            ninemid_bar,
-                            ninebot_bar,
-                            nineleft_top_bar,
-                            nineright_top_bar,
-                            nineright_bottom_bar
+                            nine_top_bar,
+                            nine_mid_bar,
+                            nine_bottom_bar,
+                            nine_left_top_bar,
+                            nine_right_top_bar,
+                            nine_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);
@@ -879,7 +879,7 @@ namespace EvsatorWpfUCs
                     // A '0' inside a number other than zero has no middle bar, so the top and
                     // bottom bars close the frame with four verticals.
                     case '0':
-                        System.Windows.Shapes.Line zertop_bar = new Line
+                        System.Windows.Shapes.Line zero_top_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -891,7 +891,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line zerbotbar = new Line
+                        System.Windows.Shapes.Line zero_bottom_bar = new Line
                         {
                             X1 = current_x_offset + lcd_number.FontSize * 0.12,
                             X2 = current_x_offset + char_width - lcd_number.FontSize * 0.12,
@@ -903,7 +903,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line zerleft_top_bar = new Line
+                        System.Windows.Shapes.Line zero_left_top_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -915,7 +915,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line zerright_top_bar = new Line
+                        System.Windows.Shapes.Line zero_right_top_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -927,7 +927,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line zerleft_bottom_bar = new Line
+                        System.Windows.Shapes.Line zero_left_bottom_bar = new Line
                         {
                             X1 = current_x_offset,
                             X2 = current_x_offset,
@@ -939,7 +939,7 @@ namespace EvsatorWpfUCs
                             StrokeStartLineCap = PenLineCap.Triangle
                         };
 
-                        System.Windows.Shapes.Line zerright_bottom_bar = new Line
+                        System.Windows.Shapes.Line zero_right_bottom_bar = new Line
                         {
                             X1 = current_x_offset + char_width,
                             X2 = current_x_offset + char_width,
@@ -952,12 +952,12 @@ namespace EvsatorWpfUCs
                         };
 
                         foreach (var line in new System.Windows.Shapes.Line[] {
-                            zertop_bar,
-                            zerbotbar,
-                            zerleft_top_bar,
-                            zerright_top_bar,
-                            zerleft_bottom_bar,
-                            zerright_bottom_bar
+                            zero_top_bar,
+                            zero_bottom_bar,
+                            zero_left_top_bar,
+                            zero_right_top_bar,
+                            zero_left_bottom_bar,
+                            zero_right_bottom_bar
                         })
                         {
                             lcd_number.DrawingGrid.Children.Add(line);

@@ -10,11 +10,11 @@ namespace EvsatorWpfUCs
         /// <summary>
         /// Defaults to false; nothing here ever sets it true.
         /// </summary>
-        public bool IsFistLineLetter { get; set; }
+        public bool IsFirstLineLetter { get; set; }
 
         public Letter()
         {
-            IsFistLineLetter = false;
+            IsFirstLineLetter = false;
         }
     }
 }

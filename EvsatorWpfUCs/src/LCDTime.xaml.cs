@@ -36,7 +36,6 @@ namespace EvsatorWpfUCs
         /// </summary>
         public Grid DrawingGrid;
 
-        string val;
         /// <summary>
         /// The grid is added after InitializeComponent, so it becomes the control's content. If the
         /// markup ever sets content itself, AddChild would find the content already set and fail.
@@ -75,13 +74,12 @@ namespace EvsatorWpfUCs
             double w = lCD.FontSize * 0.6;
             double pos = 0;
 
-            var str = val.ToString();
             // Every case that draws ends with continue, which still runs the increment, so that
             // character uses one full cell. Characters with no case fall through to the
             // subtraction at the bottom, which cancels the increment.
-            for (int i = 0; i < str.Length; i++, pos += w + lCD.FontSize * 0.2)
+            for (int i = 0; i < val.Length; i++, pos += w + lCD.FontSize * 0.2)
             {
-                switch (str[i])
+                switch (val[i])
                 {
                     // A space draws nothing but keeps its cell, because continue still advances
                     // pos.

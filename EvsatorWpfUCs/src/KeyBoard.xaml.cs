@@ -10,7 +10,7 @@ using System.Windows.Media.Animation;
 namespace EvsatorWpfUCs
 {
     /// <summary>
-    /// Interaction logic for keyboard.xaml
+    /// Interaction logic for KeyBoard.xaml
     /// </summary>
     public partial class KeyBoard : UserControl
     {
@@ -38,9 +38,9 @@ namespace EvsatorWpfUCs
         private Grid[] grids;
         private RadioButton button;
         List<RadioButton> buttons;        
-        private Brush buttOrigBackground;
-        private Brush SButtOrigBackground;
-        private RadioButton lastButt;
+        private Brush buttonOrigBackground;
+        private Brush shiftOrigBackground;
+        private RadioButton lastButton;
         private SolidColorBrush shiftBrush;
         private SolidColorBrush highlightBrush;        
 
@@ -62,11 +62,11 @@ namespace EvsatorWpfUCs
             shiftBrush = new SolidColorBrush(Colors.OrangeRed);
             // Shift keys are outside the shared colour tracking and keep their own saved
             // background.
-            SButtOrigBackground = lShift.Background;
+            shiftOrigBackground = lShift.Background;
             // The first collected button stands as the previous key, so at least one grid must
             // have a child.
-            lastButt = buttons[0];
-            buttOrigBackground = lastButt.Background;
+            lastButton = buttons[0];
+            buttonOrigBackground = lastButton.Background;
             // Both brushes pulse together: opacity 0 to 0.7 over 400 ms, then back.
             DoubleAnimation opacityAni = new DoubleAnimation
             {
@@ -80,44 +80,44 @@ namespace EvsatorWpfUCs
             shiftBrush.BeginAnimation(SolidColorBrush.OpacityProperty, opacityAni);
         }
 
-        private void HiglightLShift()
+        private void HighlightLShift()
         {
             // The Shift key's current background is saved before it is painted, for the reset at
             // the start of the next call.
-            this.SButtOrigBackground = lShift.Background;
+            this.shiftOrigBackground = lShift.Background;
             lShift.Background = shiftBrush;
         }
 
-        private void HiglightRShift()
+        private void HighlightRShift()
         {
-            this.SButtOrigBackground = rShift.Background;
+            this.shiftOrigBackground = rShift.Background;
             rShift.Background = shiftBrush;
         }
 
         private void HighLight(char ch)
         {
             // Both Shift keys are reset before this character decides which one to mark.
-            lShift.Background = rShift.Background= this.SButtOrigBackground;            
+            lShift.Background = rShift.Background= this.shiftOrigBackground;            
             // A right-hand character needs the opposite, left Shift.
             if (rightButtons.Contains(ch))
             {   
-                HiglightLShift();
+                HighlightLShift();
             }
             else  if (leftButtons.Contains(ch))
             {                
-                HiglightRShift();
+                HighlightRShift();
             }
             
             // The previous key gets back the background saved when it was lit.
-            lastButt.Background = this.buttOrigBackground;
+            lastButton.Background = this.buttonOrigBackground;
             // Labels are compared upper-cased, so 'a' finds the key labelled "A". SingleOrDefault
             // throws if two keys share a label.
             button = buttons.SingleOrDefault( but => but.Content.ToString() == ch.ToString().ToUpper());
             if (button != null)
             {
                 // The key's own background is saved first, because the next call restores it
-                // through lastButt.
-                buttOrigBackground = button.Background;
+                // through lastButton.
+                buttonOrigBackground = button.Background;
                 button.Background = highlightBrush;
             }
              else
@@ -176,7 +176,7 @@ namespace EvsatorWpfUCs
                         HighLight('`');                         
                          break;
                      // Reaching here means no key carries this label, so the character is left
-                     // unmarked and lastButt is unchanged.
+                     // unmarked and lastButton is unchanged.
                      case '\'':
                      case ';':
                      case '=':
@@ -223,12 +223,12 @@ namespace EvsatorWpfUCs
                  // The call above reset both Shift keys, so the Shift this symbol needs is marked
                  // again.
                  if (rightButtons.Contains(ch))
-                     HiglightLShift();
+                     HighlightLShift();
                  else if (leftButtons.Contains(ch))
-                     HiglightRShift();
+                     HighlightRShift();
             }
             // Recorded so the next call can restore this key's background.
-            this.lastButt = button;
+            this.lastButton = button;
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace EvsatorWpfUCs
         private void HighLight(string key)
         {
             button = buttons.SingleOrDefault(but => but.Content.ToString() == key);
-            buttOrigBackground = button.Background;
+            buttonOrigBackground = button.Background;
             if (button != null)
             {                
                 button.Background = highlightBrush;

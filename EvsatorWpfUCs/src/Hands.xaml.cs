@@ -54,11 +54,11 @@ namespace EvsatorWpfUCs
             InitializeComponent();
             highlightBrush = new SolidColorBrush(Colors.Yellow);
             shiftBrush = new SolidColorBrush(Colors.OrangeRed);
-            // The left index ellipse's XAML fill is taken as the resting colour for every finger.
-            originalColor = lIndex.Fill;
+            // The left little finger's XAML fill is taken as the resting colour for every finger.
+            originalColor = lLittle.Fill;
             // Starting point for the "previous finger" reset, so the first call has something to
             // restore.
-            lastEll = lIndex;
+            lastEll = lLittle;
 
             // One animation drives both brushes, so they pulse in step: opacity goes from 0 to 0.7
             // in 400 ms and back, an 800 ms cycle.
@@ -76,12 +76,12 @@ namespace EvsatorWpfUCs
 
         private void HighLight(char ch)
         {            
-            // The index ellipses also serve as Shift markers, so both are reset before the next
-            // character is marked.
-            lIndex.Fill = rIndex.Fill = originalColor;
+            // The little-finger ellipses also serve as Shift markers, so both are reset before the
+            // next character is marked.
+            lLittle.Fill = rLittle.Fill = originalColor;
             if (leftButtons.Contains(ch))
             {                
-                // A left-hand character marks the right-hand side's Shift, shown on rIndex.
+                // A left-hand character marks the right-hand side's Shift, shown on rLittle.
                 HighLightRS();
                 // Lowering maps capitals onto the switch's lowercase cases. Symbols stay as they
                 // are, and only those with a case below get a finger.
@@ -96,22 +96,22 @@ namespace EvsatorWpfUCs
             switch (ch)
             {
                 case '\b':
-                    HighLight(rIndex);
+                    HighLight(rLittle);
                     break;
                 case '\n':
-                   HighLight(this.rIndex);
+                   HighLight(this.rLittle);
                    break;
                 case '1':
                 case 'a':
                 case 'q':
                 case 'z':
-                    HighLight(this.lIndex);
+                    HighLight(this.lLittle);
                     break;
                 case '2':
                 case 's':
                 case 'w':
                 case 'x':
-                    HighLight(this.lring);
+                    HighLight(this.lRing);
                     break;
                 case '3':
                 case 'c':
@@ -161,7 +161,7 @@ namespace EvsatorWpfUCs
                 case '\\':
                 case ']':
                 case 'p':
-                   HighLight(this.rIndex);
+                   HighLight(this.rLittle);
                    break;
                 case ' ':
                    HighLight(this.rThumb);
@@ -171,12 +171,12 @@ namespace EvsatorWpfUCs
 
         private  void HighLightLS()
         {
-            lIndex.Fill = shiftBrush;            
+            lLittle.Fill = shiftBrush;            
         }
 
         private void HighLightRS()
         {
-            rIndex.Fill = shiftBrush;            
+            rLittle.Fill = shiftBrush;            
         }
 
         /// <summary>
