@@ -39,14 +39,7 @@ namespace CareTaker
        {
            // The relative path resolves against the process's current working directory, not the
            // executable's folder.
-           if (File.Exists(Path.Combine("data", "mainDatabase.db")))
-           {
-               return true;
-           }
-           else
-           {
-               return false;
-           }
+           return File.Exists(Path.Combine("data", "mainDatabase.db"));
        }
 
        public static bool CheckSoundsExistence()
